@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MoveAndDestroy : MonoBehaviour
+{
+	private float positionIncrement;
+	
+	public MoveAndDestroy()
+	{
+		positionIncrement = 0.005f;
+	}
+	
+	public virtual void Update()
+	{
+		float positionX;
+		// Moves 0.005 per frame, so from x 0 it is removed after about 1000 frames.
+		if (!(gameObject.transform.position.x > 5f))
+		{
+			positionX = gameObject.transform.position.x + positionIncrement;
+			Vector3 position = gameObject.transform.position;
+			position.x = positionX;
+			gameObject.transform.position = position;
+		}
+		else
+		{
+			UnityEngine.Object.Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+[System.Serializable]
+public class DTHeroStunPunch 
+{
+    public int m_nLv;
+    public float m_fCoolTime;
+    public int m_nUpgradeCost;
+    public float[] m_fHeroAtkPowers = new float[5];
+}
