@@ -360,7 +360,7 @@ public class Network : MonoBehaviour
 	private void GoTitleFromNetError()
 	{
 		System.GC.Collect();
-		Application.LoadLevel("Title");
+		Application.LoadLevel("title");
 	}
 
 	private void ExitGameFromNetError()

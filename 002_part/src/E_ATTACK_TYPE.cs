@@ -1,0 +1,3 @@
+public enum E_ATTACK_TYPE
+{
+}

@@ -1,0 +1,18 @@
+public enum E_HERO_ACTION_STATE
+{
+	START,
+	IDEL,
+	RUN,
+	ATK,
+	ROLL,
+	DIE,
+	HIT,
+	STUN,
+	DRAGGED,
+	LV_UP,
+	RUN_ATK_F,
+	RUN_ATK_LL,
+	RUN_ATK_B,
+	RUN_ATK_RR,
+	SKILL,
+}

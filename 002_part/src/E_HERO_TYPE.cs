@@ -1,0 +1,8 @@
+public enum E_HERO_TYPE
+{
+	BASE_GUN_MAN	= 0,
+	GOLD_GUN_MAN	= 1,
+	FUTURE_GUN_MAN	= 2,
+	ARCHER			= BASE_GUN_MAN,
+	YLW_GUN_MAN		= BASE_GUN_MAN,
+}

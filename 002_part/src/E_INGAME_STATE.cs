@@ -1,0 +1,6 @@
+public enum E_INGAME_STATE
+{
+	READY,
+	PLAY,
+	RESULT,
+}

@@ -1,0 +1,4 @@
+public enum E_LAYER_NUM
+{
+	HERO	= 9,
+}

@@ -1,0 +1,12 @@
+public enum E_MONSTER_STATE
+{
+	APPEAR,
+	IDLE,
+	MOVE,
+	WAIT_ATT,
+	ATTACK,
+	HIT,
+	STUN,
+	DOWN,
+	DIE,
+}

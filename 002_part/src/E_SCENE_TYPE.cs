@@ -1,0 +1,6 @@
+public enum E_SCENE_TYPE
+{
+	TITLE,
+	LOBBY,
+	BATTLE_I,
+}

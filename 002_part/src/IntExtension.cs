@@ -1,0 +1,7 @@
+public static class IntExtension
+{
+	public static string SetCountComma( this int count )
+	{
+		return UtilityEx.SetCountComma( count );
+	}
+}
