@@ -14,7 +14,7 @@ public static class Program
 
 	public static void Main()
 	{
-		Console.OutputEncoding = Encoding.UTF8;
+		Console.SetOut(new StreamWriter(Console.OpenStandardOutput(), new UTF8Encoding(false)) { AutoFlush = true });
 		Start();
 		Console.WriteLine(Help);
 		string line;
