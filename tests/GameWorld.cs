@@ -7,7 +7,7 @@ using UnityEngine;
 // keeping PlayerPrefs in a fresh temporary file.
 public static class GameWorld
 {
-	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".txt");
 
 	public static void Reset(bool keepPrefs = false)
 	{
