@@ -59,7 +59,7 @@ public class Network : MonoBehaviour
 
 	public string APP_ID = "YOUR_APP_ID";
 
-	private string m_szHttps = "https://web1.gameserver.example:443/";
+	public string m_szHttps = "https://web1.gameserver.example:443/";
 
 	string[] URL =
     {
