@@ -105,11 +105,14 @@ public static class Program
 	}
 
 	// Prints the screen: each active label's path and text, the active sprites and the sliders.
+	// Objects moved sideways off the screen (world x outside 0 to Screen.width, as the lobby parks
+	// its hidden panels and scrolls its stage pages) are not on it.
 	public static void Show(TextWriter output)
 	{
 		foreach (GameObject go in Engine.GameObjects)
 		{
-			if (!go.activeInHierarchy)
+			float x = go.transform.position.x;
+			if (!go.activeInHierarchy || x < 0f || x > Screen.width)
 				continue;
 			foreach (UILabel label in go.GetComponents<UILabel>())
 			{
