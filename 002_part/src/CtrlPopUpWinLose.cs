@@ -18,6 +18,7 @@ public class CtrlPopUpWinLose : MonoBehaviour
         {
             SoundFXManager.GetClass().PlayFx(5, false);
         }
+        Destroy(gameObject, 2.0f);
 	}
 
     void Update()

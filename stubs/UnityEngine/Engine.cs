@@ -23,6 +23,7 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> s_listObject = new List<GameObject>();
 		internal static readonly List<Object> s_listDestroy = new List<Object>();
+		internal static readonly List<KeyValuePair<Object, double>> s_listDestroyLater = new List<KeyValuePair<Object, double>>();
 		internal static readonly List<Coroutine> s_listCoroutine = new List<Coroutine>();
 		internal static int s_nFrame;
 
@@ -40,6 +41,7 @@ namespace UnityEngine
 				go.MarkDestroyed();
 			s_listObject.Clear();
 			s_listDestroy.Clear();
+			s_listDestroyLater.Clear();
 			s_listLoad.Clear();
 			s_listCoroutine.Clear();
 			s_dicScene.Clear();
@@ -316,6 +318,14 @@ namespace UnityEngine
 
 		static void RunDestroys()
 		{
+			foreach (KeyValuePair<Object, double> later in s_listDestroyLater.ToArray())
+			{
+				if (later.Value > Time.s_dTime + 1e-5)
+					continue;
+				s_listDestroyLater.Remove(later);
+				s_listDestroy.Add(later.Key);
+			}
+
 			while (s_listDestroy.Count > 0)
 			{
 				Object[] objs = s_listDestroy.ToArray();

@@ -60,6 +60,13 @@ namespace UnityEngine
 				Engine.s_listDestroy.Add(obj);
 		}
 
+		// Destroys the object once t seconds of game time have passed.
+		public static void Destroy(Object obj, float t)
+		{
+			if ((object)obj != null)
+				Engine.s_listDestroyLater.Add(new KeyValuePair<Object, double>(obj, Time.s_dTime + t));
+		}
+
 		public static void DestroyObject(Object obj)
 		{
 			Destroy(obj);
