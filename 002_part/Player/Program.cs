@@ -118,7 +118,8 @@ public static class Program
 			}
 			foreach (UISprite sprite in go.GetComponents<UISprite>())
 			{
-				if (sprite.enabled)
+				// A transparent sprite (alpha 0) is not on the screen.
+				if (sprite.enabled && sprite.alpha > 0f)
 					output.WriteLine(PathOf(go) + " [sprite " + sprite.spriteName + (sprite.fillAmount < 1f ? " " + sprite.fillAmount.ToString("0.00") : "") + "]");
 			}
 			foreach (UISlider slider in go.GetComponents<UISlider>())
