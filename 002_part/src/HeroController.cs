@@ -1599,15 +1599,15 @@ public class HeroController : MonoBehaviour
 			return;
 		}
 
-		// This flag blocks all incoming damage until the skill animation finishes in Update.
-		m_bPlayingSkill = true;
-
 		HeroSkillInfo skillInfo = m_heroStatus.GetSkillInfo( type );
 
 		if (skillInfo.m_bAcitveSkill == false)
 		{
 			return;
 		}
+
+		// This flag blocks all incoming damage until the skill animation finishes in Update.
+		m_bPlayingSkill = true;
 
 		// The skill is consumed here. Something outside this class must make it active again.
 		skillInfo.m_bAcitveSkill = false;
