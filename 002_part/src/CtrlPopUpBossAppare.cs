@@ -4,7 +4,7 @@ public class CtrlPopUpBossAppare : MonoBehaviour
 {
     void Start()
     {
-		
+		Destroy(gameObject, 2.0f);
     }
 
     void Update()
