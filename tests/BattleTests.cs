@@ -124,7 +124,13 @@ public class BattleTests
 			Assert.Equal(2, Object.FindObjectsOfType(typeof(BulletStayRange)).Length);
 		Assert.Equal(2, InGameManager.GetClass().m_nUseSkillCount);
 
-		Engine.Frames(11 * 30);
+		// Once the skill is over, tapping it while it cools leaves the hero open to damage.
+		Engine.Frames(25);
+		Tap("BtnSkill2");
+		hero.AddDamage(100f);
+		Assert.Equal(hero.m_heroStatus.m_fMaxHp - 100f, hero.m_heroStatus.m_fNowHp);
+
+		Engine.Frames(10 * 30);
 		Tap("BtnSkill1");
 		Assert.Equal(E_HERO_SKILL_TYPE.STUN_PUNCH, hero.m_nowSkillType);
 	}
@@ -186,8 +192,13 @@ public class BattleTests
 		Assert.False(main.m_bPause);
 		Assert.DoesNotContain("CtrlPopUpPause", ShowScreen());
 
+		// The boss banner goes after a moment, and Escape pauses again.
+		InGameUIManager.GetClass().CreatePopupBossAppare();
+		Engine.Frames(62);
+		Assert.DoesNotContain("CtrlPopUpBossAppare", ShowScreen());
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Frames(2);
+		Assert.True(main.m_bPause);
 		Tap("BtnPauseExit");
 		Engine.Frames(40);
 		Assert.True(Exists("Lobby"));
