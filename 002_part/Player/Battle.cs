@@ -201,9 +201,7 @@ public static partial class Builders
 	static InGameUIManager BuildBattleUI()
 	{
 		InGameUIManager ui = Obj<InGameUIManager>("UI", null);
-		// Far from the battle field, so that no collider of the UI meets one of the field.
 		ui.m_uiCamera = Obj<Camera>("UICamera", ui.gameObject);
-		ui.m_uiCamera.transform.position = new Vector3(0f, 0f, -1000f);
 		GameObject cam = ui.m_uiCamera.gameObject;
 
 		ui.m_sliderHp = Obj<UISlider>("SliderHp", cam);
@@ -228,6 +226,8 @@ public static partial class Builders
 		pads.m_btnSkill2 = BattleButton("BtnSkill2", cam);
 		ui.m_sprSkill_2_CoolTime = Sprite("SprCoolTime2", pads.m_btnSkill2.gameObject, "");
 		pads.m_btnRoll = BattleButton("BtnRoll", cam);
+		// Far from the battle field, so that no collider of the UI meets one of the field.
+		ui.m_uiCamera.transform.position = new Vector3(0f, 0f, -1000f);
 		return ui;
 	}
 
