@@ -50,6 +50,18 @@ public class BattleTests
 		Engine.Frame();
 	}
 
+	// Holds the attack pad, pointing up and down by turns so that the hero stays in the area.
+	static void Fight(int nFrames)
+	{
+		for (int i = 0; i < nFrames; i++)
+		{
+			Engine.SetTouch(1, new Vector2(1080f, i / 15 % 2 == 0 ? 260f : 140f));
+			Engine.Frame();
+		}
+		Engine.ReleaseTouch(1);
+		Engine.Frame();
+	}
+
 	[Fact]
 	public void TheHudShowsHpKillsWaveAndGold()
 	{
@@ -84,6 +96,22 @@ public class BattleTests
 		Engine.Frames(5);
 		Assert.Equal(E_HERO_ACTION_STATE.IDEL, hero.m_nowState);
 		Assert.Equal(vStop.x, hero.transform.position.x);
+	}
+
+	[Theory]
+	[InlineData(E_HERO_TYPE.BASE_GUN_MAN, 10)]
+	[InlineData(E_HERO_TYPE.GOLD_GUN_MAN, 25)]
+	[InlineData(E_HERO_TYPE.FUTURE_GUN_MAN, 14)]
+	public void TheAttackPadAimsAtTheNearestMonsterAndShoots(E_HERO_TYPE heroType, int nDamage)
+	{
+		HeroController hero = StartStage(heroType);
+		Engine.Frames(75);
+		Engine.SetTouch(1, new Vector2(1080f, 140f));
+		Engine.Frames(20);
+		Assert.Equal(E_HERO_ACTION_STATE.ATK, hero.m_nowState);
+		Vector3 vToTarget = hero.GetTarget().transform.position - hero.transform.position;
+		Assert.InRange(Vector3.Angle(hero.transform.forward, vToTarget), 0f, 5f);
+		Assert.Contains("DamageText: " + nDamage, ShowScreen());
 	}
 
 	[Fact]
@@ -153,11 +181,45 @@ public class BattleTests
 		Assert.Contains("CtrlPopupResultStage(Clone)/LabelScore: 0", screen);
 		Assert.Equal(0, Count(screen, "ResultStar"));
 
-		// OK: the lobby, with the stars the stage had.
+		// Retry: the stage again, and it keeps the stars it had.
+		Tap("BtnRetry");
+		Engine.Frames(40);
+		screen = ShowScreen();
+		Assert.Contains("UI/UICamera/SliderHp/LabelHp: HP 800 / 800", screen);
+		Assert.Contains("UI/UICamera/LabelWave: 1/3", screen);
+		Assert.DoesNotContain("CtrlPopupResultStage", screen);
+		Assert.Equal(E_HERO_ACTION_STATE.IDEL, HeroController.GetClass().m_nowState);
+		Assert.Equal(2, MainGameManager.GetClass().m_playInfo.m_nStageClearStars[0]);
+	}
+
+	[Fact]
+	public void ClearingAllWavesShowsWinThenTheResultAndOkBringsTheGoldStarsAndNextStage()
+	{
+		MainGameManager main = MainGameManager.GetClass();
+		StartStage(E_HERO_TYPE.BASE_GUN_MAN);
+		Fight(520);
+		Assert.True(InGameManager.GetClass().m_bEndPlay);
+		Engine.Frames(40);
+		string screen = ShowScreen();
+		Assert.Contains("CtrlPopUpWinLose(Clone)/SprWin", screen);
+		Assert.DoesNotContain("SprLose", screen);
+
+		Engine.Frames(80);
+		int nGold = InGameManager.GetClass().m_fNowGetGold;
+		Assert.True(nGold > 0);
+		screen = ShowScreen();
+		Assert.Contains("CtrlPopupResultStage(Clone)/LabelGold: " + nGold, screen);
+		Assert.Contains("CtrlPopupResultStage(Clone)/LabelKill: 12", screen);
+		Assert.Contains("CtrlPopupResultStage(Clone)/LabelPlayTime: 00 : 1", screen);
+		Assert.Contains("CtrlPopupResultStage(Clone)/LabelScore: 360", screen);
+		Assert.Equal(3, Count(screen, "ResultStar"));
+
 		Tap("BtnResultOk");
 		Engine.Frames(40);
 		Assert.True(Exists("Lobby"));
-		Assert.Equal(2, MainGameManager.GetClass().m_playInfo.m_nStageClearStars[0]);
+		Assert.Equal(1000 + nGold, main.m_playInfo.m_nGold);
+		Assert.Equal(3, main.m_playInfo.m_nStageClearStars[0]);
+		Assert.Equal(1, main.m_playInfo.m_nStageClearIndex);
 	}
 
 	[Fact]
@@ -204,6 +266,22 @@ public class BattleTests
 		Assert.True(Exists("Lobby"));
 		Assert.False(Exists("Hero"));
 		Assert.False(main.m_bPause);
+	}
+
+	[Theory]
+	[InlineData(0f, 75f)]
+	[InlineData(100f, 50f)]
+	public void AHeroBulletHitsForItsPowerAndDoubleOnACriticalHit(float fCriticalRate, float fHpLeft)
+	{
+		HeroController hero = StartStage(E_HERO_TYPE.GOLD_GUN_MAN);
+		Engine.Frames(75);
+		hero.m_heroStatus.m_fCriticalRate = fCriticalRate;
+		MonsterController mob = AreaManager.GetClass().GetNowMonsterWaveController().m_listMonster[0];
+		GameObject bullet = (GameObject)Object.Instantiate(Resources.Load("Hero/bullet_fire_ball"), mob.transform.position, Quaternion.identity);
+		bullet.GetComponent<Bullet>().m_AtkPower = 25f;
+		bullet.GetComponent<Bullet>().m_fLifeTime = 1f;
+		Engine.Frame();
+		Assert.Equal(fHpLeft, mob.m_mobStatus.m_fNowHp);
 	}
 
 	[Theory]
