@@ -46,7 +46,6 @@ public static partial class Builders
 		BoxCollider areaBox = area.gameObject.AddComponent<BoxCollider>();
 		areaBox.isTrigger = true;
 		areaBox.size = new Vector3(40f, 4f, 40f);
-		area.m_fCamAngleV = 60f;
 		area.m_areaWallIn = Obj<AreaWall>("WallIn", area.gameObject);
 		area.m_areaWallOut = Obj<AreaWall>("WallOut", area.gameObject);
 		area.m_areaWallIn.gameObject.SetActive(false);
@@ -75,7 +74,7 @@ public static partial class Builders
 		go.layer = (int)E_LAYER_NUM.HERO;
 		HeroController hero = go.AddComponent<HeroController>();
 		hero.m_charController = go.AddComponent<CharacterController>();
-		Animation animation = go.AddComponent<Animation>();
+		go.AddComponent<Animation>();
 		hero.m_playerModel = Obj("Model", go);
 		hero.m_playerModel.AddComponent<SkinnedMeshRenderer>();
 		hero.m_objStunFx = Obj<ParticleSystem>("StunFx", go).gameObject;
