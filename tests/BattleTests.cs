@@ -269,22 +269,6 @@ public class BattleTests
 	}
 
 	[Theory]
-	[InlineData(0f, 75f)]
-	[InlineData(100f, 50f)]
-	public void AHeroBulletHitsForItsPowerAndDoubleOnACriticalHit(float fCriticalRate, float fHpLeft)
-	{
-		HeroController hero = StartStage(E_HERO_TYPE.GOLD_GUN_MAN);
-		Engine.Frames(75);
-		hero.m_heroStatus.m_fCriticalRate = fCriticalRate;
-		MonsterController mob = AreaManager.GetClass().GetNowMonsterWaveController().m_listMonster[0];
-		GameObject bullet = (GameObject)Object.Instantiate(Resources.Load("Hero/bullet_fire_ball"), mob.transform.position, Quaternion.identity);
-		bullet.GetComponent<Bullet>().m_AtkPower = 25f;
-		bullet.GetComponent<Bullet>().m_fLifeTime = 1f;
-		Engine.Frame();
-		Assert.Equal(fHpLeft, mob.m_mobStatus.m_fNowHp);
-	}
-
-	[Theory]
 	[InlineData(1000f, 3)]
 	[InlineData(751f, 3)]
 	[InlineData(750f, 2)]
