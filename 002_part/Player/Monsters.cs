@@ -163,10 +163,13 @@ public static partial class Builders
 		return item.gameObject;
 	}
 
+	// A flat marker on the ground: its controller only lets it fall there.
 	static GameObject Marker(string strName)
 	{
 		GameObject marker = Obj(strName, null);
-		marker.AddComponent<CharacterController>();
+		CharacterController controller = marker.AddComponent<CharacterController>();
+		controller.radius = 0.01f;
+		controller.height = 0.01f;
 		marker.AddComponent<TargetMarker>();
 		return marker;
 	}
