@@ -19,8 +19,8 @@ public static partial class Builders
 			int nIndex = nMob;
 			Engine.RegisterPrefab("Monsters/mob_" + nMob, () => Monster(nIndex));
 		}
-		Engine.RegisterPrefab("Coins/DropCoin", () => DropCoin());
-		Engine.RegisterPrefab("DropItem/DropItemHp", () => DropItemHp());
+		Engine.RegisterPrefab("Coins/DropCoin", DropCoin);
+		Engine.RegisterPrefab("DropItem/DropItemHp", DropItemHp);
 		Engine.RegisterPrefab("TargetMarker/crosshairMarker_2", () => Marker("crosshairMarker_2"));
 		Engine.RegisterPrefab("TargetMarker/crosshairMarker_3", () => Marker("crosshairMarker_3"));
 		Engine.RegisterPrefab("Effect/bullets/bullet_wave_Meteo", () =>
