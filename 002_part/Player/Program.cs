@@ -49,6 +49,9 @@ public static class Program
 				Engine.Frames(int.Parse(words[1]));
 				break;
 			case "tap":
+				// One frame first: an object opened by the last command starts (and wires its
+				// buttons) before it can be seen and tapped.
+				Engine.Frame();
 				if (!Tap(words[1]))
 					output.WriteLine("nothing to tap at " + words[1]);
 				Engine.Frame();
