@@ -277,7 +277,16 @@ public static partial class Builders
 
 	static GameObject BuildPopupResultStage()
 	{
-		CtrlPopupResult popup = Obj<CtrlPopupResult>("CtrlPopupResultStage", null);
+		CtrlPopupResult popup = PopupResult("CtrlPopupResultStage");
+		GameObject go = popup.gameObject;
+		popup.m_sprStars = new UISprite[] { Sprite("ResultStar1", go, ""), Sprite("ResultStar2", go, ""), Sprite("ResultStar3", go, "") };
+		return go;
+	}
+
+	// The result popup of both modes: gold, kills, play time and score, and its three buttons.
+	static CtrlPopupResult PopupResult(string name)
+	{
+		CtrlPopupResult popup = Obj<CtrlPopupResult>(name, null);
 		GameObject go = popup.gameObject;
 		popup.m_labelGoldT = Label("LabelGoldT", go);
 		popup.m_labelGold = Label("LabelGold", go);
@@ -287,11 +296,10 @@ public static partial class Builders
 		popup.m_labelPlayTime = Label("LabelPlayTime", go);
 		popup.m_labelScoreT = Label("LabelScoreT", go);
 		popup.m_labelScore = Label("LabelScore", go);
-		popup.m_sprStars = new UISprite[] { Sprite("ResultStar1", go, ""), Sprite("ResultStar2", go, ""), Sprite("ResultStar3", go, "") };
 		popup.m_btnRetry = BattleButton("BtnRetry", go);
 		popup.m_btnOk = BattleButton("BtnResultOk", go);
 		popup.m_btnGetGift = BattleButton("BtnGetGift", go);
 		popup.m_labelGiftInfo = Label("LabelGiftInfo", popup.m_btnGetGift.gameObject);
-		return go;
+		return popup;
 	}
 }
