@@ -51,6 +51,8 @@ public class LobbyUIManager : MonoBehaviour
 	void Awake()
 	{
 		s_instance = this;
+		// Back from endless mode, the upgrade panels show (and spend gold on) the player's own heroes.
+		MainGameManager.GetClass().m_bSelectInfinityMode = false;
 	}
 	
 	// Use this for initialization
