@@ -108,14 +108,14 @@ public static class Program
 	}
 
 	// Prints the screen: each active label's path and text, the active sprites and the sliders.
-	// Objects moved sideways off the screen (world x outside 0 to Screen.width, as the lobby parks
-	// its hidden panels and scrolls its stage pages) are not on it.
+	// Screen widgets (under an anchor or the UI camera) moved sideways off the screen (x outside 0
+	// to Screen.width, as the lobby parks its hidden panels and scrolls its stage pages) are not on it.
 	public static void Show(TextWriter output)
 	{
 		foreach (GameObject go in Engine.GameObjects)
 		{
 			float x = go.transform.position.x;
-			if (!go.activeInHierarchy || x < 0f || x > Screen.width)
+			if (!go.activeInHierarchy || (OnScreenUI(go) && (x < 0f || x > Screen.width)))
 				continue;
 			foreach (UILabel label in go.GetComponents<UILabel>())
 			{
@@ -131,6 +131,17 @@ public static class Program
 			foreach (UISlider slider in go.GetComponents<UISlider>())
 				output.WriteLine(PathOf(go) + " [slider " + slider.sliderValue.ToString("0.00") + "]");
 		}
+	}
+
+	static bool OnScreenUI(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			Camera camera = t.GetComponent<Camera>();
+			if (t.GetComponent<UIAnchor>() != null || (camera != null && t.gameObject.tag != "MainCamera"))
+				return true;
+		}
+		return false;
 	}
 
 	public static string PathOf(GameObject go)
