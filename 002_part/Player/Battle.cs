@@ -214,17 +214,17 @@ public static partial class Builders
 		ui.m_labelWaveCount = Label("LabelWave", cam);
 		ui.m_labelGold = Label("LabelGold", cam);
 		ui.m_sprStars = new UISprite[] { Sprite("Star1", cam, ""), Sprite("Star2", cam, ""), Sprite("Star3", cam, "") };
-		ui.m_btnPause = BattleButton("BtnPause", cam);
+		ui.m_btnPause = SpriteButton("BtnPause", cam);
 		ui.m_uiAnchorCenter = Obj<UIAnchor>("AnchorCenter", cam);
 
 		CJoyPadControl pads = cam.AddComponent<CJoyPadControl>();
 		pads.m_JoypadMove = BattleJoyPad("JoyPadMove", ui.m_uiCamera, 200f);
 		pads.m_JoypadAtk = BattleJoyPad("JoyPadAtk", ui.m_uiCamera, 1080f);
-		pads.m_btnSkill1 = BattleButton("BtnSkill1", cam);
+		pads.m_btnSkill1 = SpriteButton("BtnSkill1", cam);
 		ui.m_sprSkill_1_CoolTime = Sprite("SprCoolTime1", pads.m_btnSkill1.gameObject, "");
-		pads.m_btnSkill2 = BattleButton("BtnSkill2", cam);
+		pads.m_btnSkill2 = SpriteButton("BtnSkill2", cam);
 		ui.m_sprSkill_2_CoolTime = Sprite("SprCoolTime2", pads.m_btnSkill2.gameObject, "");
-		pads.m_btnRoll = BattleButton("BtnRoll", cam);
+		pads.m_btnRoll = SpriteButton("BtnRoll", cam);
 		// Far from the battle field, so that no collider of the UI meets one of the field.
 		ui.m_uiCamera.transform.position = new Vector3(0f, 0f, -1000f);
 		return ui;
@@ -243,14 +243,6 @@ public static partial class Builders
 		return pad;
 	}
 
-	// A button with its blank sprite.
-	static CButton BattleButton(string name, GameObject parent)
-	{
-		CButton button = Button(name, parent);
-		BattleSprite(button.gameObject);
-		return button;
-	}
-
 	// A blank sprite on the object, so that the screen shows it.
 	static GameObject BattleSprite(GameObject go)
 	{
@@ -262,8 +254,8 @@ public static partial class Builders
 	{
 		CtrlPopUpPause popup = Obj<CtrlPopUpPause>("CtrlPopUpPause", null);
 		BattleSprite(popup.gameObject);
-		popup.m_btnPause = BattleButton("BtnPauseResume", popup.gameObject);
-		popup.m_btnExit = BattleButton("BtnPauseExit", popup.gameObject);
+		popup.m_btnPause = SpriteButton("BtnPauseResume", popup.gameObject);
+		popup.m_btnExit = SpriteButton("BtnPauseExit", popup.gameObject);
 		return popup.gameObject;
 	}
 
@@ -296,9 +288,9 @@ public static partial class Builders
 		popup.m_labelPlayTime = Label("LabelPlayTime", go);
 		popup.m_labelScoreT = Label("LabelScoreT", go);
 		popup.m_labelScore = Label("LabelScore", go);
-		popup.m_btnRetry = BattleButton("BtnRetry", go);
-		popup.m_btnOk = BattleButton("BtnResultOk", go);
-		popup.m_btnGetGift = BattleButton("BtnGetGift", go);
+		popup.m_btnRetry = SpriteButton("BtnRetry", go);
+		popup.m_btnOk = SpriteButton("BtnResultOk", go);
+		popup.m_btnGetGift = SpriteButton("BtnGetGift", go);
 		popup.m_labelGiftInfo = Label("LabelGiftInfo", popup.m_btnGetGift.gameObject);
 		return popup;
 	}
