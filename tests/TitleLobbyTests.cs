@@ -245,6 +245,20 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
+	public void Job16_QuittingThePlayerClosesTheAppAndKeepsTheProgress()
+	{
+		StartInLobby();
+		Program.Run(new StringReader("tap HeroUpgrade_0/Slot_1/BtnUpgrade\ntap BtnActiveSound\nframes 2\nquit\n"), new StringWriter());
+
+		GameWorld.Reset(keepPrefs: true);
+		StartInLobby();
+		string screen = Screen();
+		Assert.Contains("LabelGold: 800", screen);
+		Assert.Contains("HeroUpgrade_0/Slot_1/Label_name: HP - LV2", screen);
+		Assert.DoesNotContain("SoundOn", screen);
+	}
+
+	[Fact]
 	public void Job17_MusicPlaysAndTheSoundToggleMutesMusicAndEffects()
 	{
 		StartInLobby();

@@ -15,14 +15,36 @@ public static class Program
 	public static void Main()
 	{
 		Console.SetOut(new StreamWriter(Console.OpenStandardOutput(), new UTF8Encoding(false)) { AutoFlush = true });
+		Application.systemLanguage = Language(CultureInfo.CurrentUICulture);
 		Start();
 		Console.WriteLine(Help);
-		string line;
-		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		Run(Console.In, Console.Out);
+	}
+
+	// The device's language, as the phone's engine reads it: the machine's user-interface culture.
+	static SystemLanguage Language(CultureInfo culture)
+	{
+		switch (culture.TwoLetterISOLanguageName)
 		{
-			if (!Command(line, Console.Out))
+		case "ko": return SystemLanguage.Korean;
+		case "ja": return SystemLanguage.Japanese;
+		case "zh": return SystemLanguage.Chinese;
+		case "ru": return SystemLanguage.Russian;
+		default: return SystemLanguage.English;
+		}
+	}
+
+	// Runs typed commands until quit, the end of input or the game's own quit. Ending the Player
+	// is closing the app: every active script gets OnApplicationPause(true), as on a phone.
+	public static void Run(TextReader input, TextWriter output)
+	{
+		string line;
+		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+		{
+			if (!Command(line, output))
 				break;
 		}
+		Engine.PauseApplication(true);
 	}
 
 	// Registers the builders, loads the title scene and runs its first frame.

@@ -102,6 +102,9 @@ namespace UnityEngine
 			RunLoads();
 		}
 
+		// The app is put away or closed (true) or back (false): every active script hears it.
+		public static void PauseApplication(bool pause) { SendToStarted("OnApplicationPause", pause); }
+
 		public static void PressKey(KeyCode key) { Input.s_setPending.Add(key); }
 		public static void SetTouch(int fingerId, Vector2 position) { Input.SetTouch(fingerId, position); }
 		public static void ReleaseTouch(int fingerId) { Input.ReleaseTouch(fingerId); }
@@ -288,7 +291,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void SendToStarted(string strMessage)
+		static void SendToStarted(string strMessage, object arg = null)
 		{
 			foreach (GameObject go in s_listObject.ToArray())
 			{
@@ -296,7 +299,7 @@ namespace UnityEngine
 				{
 					MonoBehaviour b = c as MonoBehaviour;
 					if ((object)b != null && b.m_bStarted && b.enabled && IsLive(b))
-						Send(b, strMessage, null);
+						Send(b, strMessage, arg);
 				}
 			}
 		}
