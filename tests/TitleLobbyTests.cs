@@ -236,6 +236,12 @@ public class TitleLobbyTests
 		StartInLobby();
 		Type("tap HeroUpgrade_0/Slot_1/BtnUpgrade", "tap BtnActiveSound", "key Escape", "frames 1", "tap BtnYes", "frames 35");
 
+		AssertTheUpgradeAndTheSoundAreKept();
+	}
+
+	// A new run with the same PlayerPrefs: the HP upgrade, the gold spent on it and the sound off.
+	static void AssertTheUpgradeAndTheSoundAreKept()
+	{
 		GameWorld.Reset(keepPrefs: true);
 		StartInLobby();
 		string screen = Screen();
@@ -250,12 +256,7 @@ public class TitleLobbyTests
 		StartInLobby();
 		Program.Run(new StringReader("tap HeroUpgrade_0/Slot_1/BtnUpgrade\ntap BtnActiveSound\nframes 2\nquit\n"), new StringWriter());
 
-		GameWorld.Reset(keepPrefs: true);
-		StartInLobby();
-		string screen = Screen();
-		Assert.Contains("LabelGold: 800", screen);
-		Assert.Contains("HeroUpgrade_0/Slot_1/Label_name: HP - LV2", screen);
-		Assert.DoesNotContain("SoundOn", screen);
+		AssertTheUpgradeAndTheSoundAreKept();
 	}
 
 	[Fact]
