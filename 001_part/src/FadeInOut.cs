@@ -24,18 +24,23 @@ public class FadeInOut : MonoBehaviour
 	{
 		bool exChange = true;
 
+		// OnGUI also runs for layout and input events: only the repaint, once a frame, advances
+		// the delay and the fade.
+		bool bRepaint = Event.current.type == EventType.Repaint;
+
 		// While the delay runs, alpha is held and the texture keeps drawing at it, so the screen
 		// stays as it is until firstDelayTime passes.
 		if (firstDelayMode)
 		{
-			curTime += Time.deltaTime;
+			if (bRepaint)
+				curTime += Time.deltaTime;
 
 			if (curTime >= firstDelayTime)
 			{
 				firstDelayMode = false;
 			}			
 		}
-		else
+		else if (bRepaint)
 		{
 			// fadeDir -1 brightens and 1 darkens; with fadeSpeed 1 a full fade takes about one
 			// second.

@@ -95,7 +95,11 @@ namespace UnityEngine
 					c.Advance();
 			}
 			RunCoroutines();
-			SendToStarted("OnGUI");
+			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current = new Event { type = type };
+				SendToStarted("OnGUI");
+			}
 			Physics.Step();
 			RunDestroys();
 			Input.EndFrame();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's static services: Application, Resources, Time, Screen, GUI, Debug and Input
+// Stand-in for Unity's static services: Application, Resources, Time, Screen, GUI (and its Event), Debug and Input
 // (fed by the host through Engine).
 using System;
 using System.Collections.Generic;
@@ -88,6 +88,19 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
+	}
+
+	public enum EventType
+	{
+		Layout,
+		Repaint
+	}
+
+	// The GUI event that OnGUI is handling: each frame a layout pass, then a repaint pass.
+	public class Event
+	{
+		public static Event current { get; internal set; }
+		public EventType type { get; internal set; }
 	}
 
 	public static class GUI
