@@ -56,10 +56,9 @@ public static partial class Builders
 		wave.m_listMonster = new List<MonsterController>();
 		wave.m_listMonsterWaveInfo = new List<MonsterWaveInfo>();
 		wave.m_listCreateBuffer = new List<WaveState>();
-		// The list takes its own position and its children's as the appear points.
+		// The list takes its children's positions as the appear points.
 		GameObject points = Obj<MonsterAppearPointList>("AppearPoints", wave.gameObject).gameObject;
-		points.transform.position = new Vector3(0f, 0f, 8f);
-		Vector3[] pointPositions = { new Vector3(8f, 0f, 0f), new Vector3(-8f, 0f, 0f), new Vector3(0f, 0f, -8f), new Vector3(6f, 0f, 6f), new Vector3(-6f, 0f, 6f) };
+		Vector3[] pointPositions = { new Vector3(0f, 0f, 8f), new Vector3(8f, 0f, 0f), new Vector3(-8f, 0f, 0f), new Vector3(0f, 0f, -8f), new Vector3(6f, 0f, 6f), new Vector3(-6f, 0f, 6f) };
 		for (int i = 0; i < pointPositions.Length; i++)
 			Obj("Point" + i, points).transform.position = pointPositions[i];
 

@@ -66,7 +66,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 	/// Rebuilds the row for the info's stat type and level. The row for level N reads table N for
 	/// the current value and table N+1 for the next value. When table N+1 returns null, the stat is
 	/// at its cap, so the price and coin are hidden, MAX is shown and the button collider is turned
-	/// off.
+	/// off; below the cap they are shown and on.
 	/// </summary>
 	public void SetUpgradeInfo( HeroStatUpGradeInfo info )
 	{
@@ -75,6 +75,13 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		int nHeroIndex = m_heroIndex;
 
 		m_upgradeInfo = info;
+
+		// Below the cap the price, coin and button show again, as a slot refilled after MAX needs.
+		m_labelPrice.gameObject.SetActive(true);
+		m_labelMax.gameObject.SetActive(false);
+		if( m_sprCoin != null)
+			m_sprCoin.gameObject.SetActive(true);
+		m_btnUpgrade.GetComponent<BoxCollider>().enabled = true;
 
 		switch( m_upgradeInfo.m_upgradeType)
 		{
@@ -97,8 +104,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				// The flag is reset here as well as set. When the same slot is refilled with a
-				// lower level, it can be upgraded again. The price label, MAX label, coin and
-				// collider are not reactivated on this path.
+				// lower level, it can be upgraded again.
 				m_bMaxLv = false; 
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt1.m_fHeroAtkPowers[ nHeroIndex].ToString() + " -> " + dt1_prev.m_fHeroAtkPowers[nHeroIndex].ToString();
 				// The price text is written only in the lobby. Outside the lobby, upgrades cost

@@ -32,6 +32,7 @@ public class FxGuardBall : MonoBehaviour {
                 scale.y = 0;
                 scale.z = 0;
                 CompleteEnd();
+                return;
             }
 
             transform.localScale = scale;

@@ -1319,19 +1319,19 @@ public class GameDataManager : MonoBehaviour
 		// other platform use the same path without it.
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			string _path = Application.dataPath + "/";
+			string _path = Application.dataPath;
 			_path = _path.Substring(0, _path.LastIndexOf('/'));
 			return Path.Combine(Path.Combine(_path, "Documents"), filename);
 		}
 		else if(Application.platform == RuntimePlatform.Android)
 		{
-			string _path = Application.dataPath + "/";
+			string _path = Application.dataPath;
 			_path = _path.Substring(0, _path.LastIndexOf('/'));
 			return Path.Combine(_path, filename);
 		}
 		else
 		{
-			string _path = Application.dataPath + "/";
+			string _path = Application.dataPath;
 			_path = _path.Substring(0, _path.LastIndexOf('/'));
 			return Path.Combine(_path, filename);
 		}

@@ -69,10 +69,10 @@ public class HeroController : MonoBehaviour
 		// three sectors pick the side or back clip relative to the movement.
 		MotionData motionDt = null;
 
-		// Both angles are shifted by 360 before the sector tests. A direction of -90 becomes 270
-		// and lands in the last sector, which is centred on 270.
-		float fDiff1 = m_fNowDirection + 360.0f;
-		float fDiff2 = m_fNowAtkDirection + 360.0f;
+		// Both angles are shifted by 360 and wrapped into 0..360 before the sector tests. A
+		// direction of -90 becomes 270 and lands in the last sector, which is centred on 270.
+		float fDiff1 = (m_fNowDirection + 360.0f) % 360.0f;
+		float fDiff2 = (m_fNowAtkDirection + 360.0f) % 360.0f;
 
 		if ( fDiff1 <= 45.0f || fDiff1 >= 315.0f )
 		{
@@ -459,8 +459,11 @@ public class HeroController : MonoBehaviour
 				case E_HEALTH_STATE.STUN:
 					{
 						// Ending a stun hides its effect and returns the hero to idle.
-						m_objStunFx.gameObject.SetActive (false);
-						m_objStunFx.particleSystem.Stop (true);
+						if (m_objStunFx != null)
+						{
+							m_objStunFx.gameObject.SetActive (false);
+							m_objStunFx.particleSystem.Stop (true);
+						}
 
 						SetCharActionState(E_HERO_ACTION_STATE.IDEL);
 					}
@@ -499,8 +502,10 @@ public class HeroController : MonoBehaviour
 					break;
 				}
 
-				m_listHealthState.Remove (m_listHealthState [i]);
-				i = 0;
+				// AddHealtState above may have shifted the list: remove the expired state itself,
+				// then scan again from index 0.
+				m_listHealthState.Remove (healthState);
+				i = -1;
 			}
 		}
 	}

@@ -23,6 +23,8 @@ public class MonsterAppearPointList : MonoBehaviour
 		Transform[] points = gameObject.GetComponentsInChildren<Transform>();
 		foreach(Transform point in points)
 		{
+			if(point == transform)
+				continue;
 			AppearPointInfo info = new AppearPointInfo();
 			info.m_pos = point.position;
 			info.m_nAppearCount = 0;

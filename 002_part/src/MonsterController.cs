@@ -416,9 +416,9 @@ public class MonsterController : MonoBehaviour
 				HeroController heroController = HeroController.GetClass();
 				float angle = UtilityEx.GetRadian(base.gameObject.transform.position.x, base.gameObject.transform.position.z, heroController.transform.position.x, heroController.transform.position.z);
 				angle = UtilityEx.GetDegree(angle);
-				// Compares the facing angle with the bearing to the hero and folds the difference
-				// into one half-turn before the 45-degree cone test.
-				angle = Mathf.Abs(m_fAtkDirection + 360f - angle);
+				// Compares the facing angle with the bearing to the hero, wraps the difference into
+				// one turn and folds it into one half-turn before the 45-degree cone test.
+				angle = Mathf.Abs((m_fAtkDirection + 360f - angle) % 360f);
 				if (angle > 180f)
 				{
 					angle = 360f - angle;
@@ -510,7 +510,7 @@ public class MonsterController : MonoBehaviour
 				HeroController heroController = HeroController.GetClass();
 				float angle = UtilityEx.GetRadian(base.gameObject.transform.position.x, base.gameObject.transform.position.z, heroController.transform.position.x, heroController.transform.position.z);
 				angle = UtilityEx.GetDegree(angle);
-				angle = Mathf.Abs(m_fAtkDirection + 360f - angle);
+				angle = Mathf.Abs((m_fAtkDirection + 360f - angle) % 360f);
 				if (angle > 180f)
 				{
 					angle = 360f - angle;
@@ -1204,7 +1204,8 @@ public class MonsterController : MonoBehaviour
 			{
 				m_NavMeshAgent.SetDestination(base.transform.position);
 			}
-			if (!m_animation.isPlaying)
+			// m_bDestory: the destroy coroutine has started already.
+			if (!m_animation.isPlaying && !m_bDestory)
 			{
 				m_skmr.enabled = false;
 				if (m_bBoss)
@@ -1556,7 +1557,9 @@ public class MonsterController : MonoBehaviour
 			Vector3 hitPos;
 			if (posBullet == null)
 			{
+				// With no bullet direction the hero's position is the hit point: push away from it.
 				hitPos = HeroController.GetClass().gameObject.transform.position;
+				bMove = false;
 			}
 			else
 			{
@@ -1744,7 +1747,7 @@ public class MonsterController : MonoBehaviour
 
 	public float GetModelHeight()
 	{
-		return m_skmr.bounds.extents.x;
+		return m_skmr.bounds.extents.y;
 	}
 
 	public Vector3 GetModelBounds()

@@ -171,7 +171,7 @@ public class MonsterWaveController : MonoBehaviour
 		if(HeroController.GetClass() != null && HeroController.GetClass().m_nowState == E_HERO_ACTION_STATE.LV_UP)
 			return;
 
-		for(int i = 0; i < m_listMonster.Count; i++)
+		for(int i = m_listMonster.Count - 1; i >= 0; i--)
 		{
 			if(m_listMonster[i].m_bRemoveMobList)
 				AreaManager.GetClass().GetNowMonsterWaveController().RemoveMonster(m_listMonster[i]);
@@ -312,7 +312,7 @@ public class MonsterWaveController : MonoBehaviour
 
 			float fAngle = UtilityEx.GetRadian(_pos.x, _pos.z, mob.transform.position.x, mob.transform.position.z);
 			fAngle = UtilityEx.GetDegree(fAngle);
-			fAngle = Mathf.Abs(fDirection + 360f - fAngle);
+			fAngle = Mathf.Abs((fDirection + 360f - fAngle) % 360f);
 			if(fAngle > 180f)
 				fAngle = 360f - fAngle;
 

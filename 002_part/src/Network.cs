@@ -74,6 +74,7 @@ public class Network : MonoBehaviour
 	private static List<Request> m_SendList;
 	private static bool m_StopThread = false;
 	private Request m_Req;
+	private Request m_ErrReq;
 	private string m_szRecvData;
 	private bool   m_NetError = false;
 	private int    m_ErrorCode;
@@ -134,6 +135,12 @@ public class Network : MonoBehaviour
 
 	}
 
+	// Quitting (or leaving play mode) ends the worker thread.
+	void OnApplicationQuit()
+	{
+		m_StopThread = true;
+	}
+
 	// Update is called once per frame
 	void Update () 
 	{
@@ -166,7 +173,7 @@ public class Network : MonoBehaviour
 
                 default:
                     NetError(m_ErrorCode);
-                    Destroy(m_Req.transform.gameObject);
+                    Destroy(m_ErrReq.transform.gameObject);
                     break;
 			}
 		}
@@ -185,10 +192,14 @@ public class Network : MonoBehaviour
 		m_Thread.Abort();
 	}
 
+	// The main thread and the worker share m_SendList: each use of it holds its lock.
 	public void Push(Request request)
 	{
-		if( IsEmptyCmd( request.m_nCmd ) )
-			m_SendList.Add(request);
+		lock (m_SendList)
+		{
+			if( IsEmptyCmd( request.m_nCmd ) )
+				m_SendList.Add(request);
+		}
 	}
 
 	private bool IsEmptyCmd(int cmd)
@@ -208,22 +219,28 @@ public class Network : MonoBehaviour
 
 	public void ClearSendList()
 	{
-		for (int i = m_SendList.Count - 1; i >= 0; i--)
+		lock (m_SendList)
 		{
-			Request req = m_SendList[i];
-			if (req.GetState() == (int)NETWORK_STATE.WAIT)
+			for (int i = m_SendList.Count - 1; i >= 0; i--)
 			{
-				Destroy(req.transform.gameObject);	
-				m_SendList.RemoveAt(i);
+				Request req = m_SendList[i];
+				if (req.GetState() == (int)NETWORK_STATE.WAIT)
+				{
+					Destroy(req.transform.gameObject);	
+					m_SendList.RemoveAt(i);
+				}
 			}
 		}
 	}
 
 	private void CheckSendList()
 	{
-		if (GetSendListCount() <= 0)
-			return;
-		m_Req = m_SendList[0];
+		lock (m_SendList)
+		{
+			if (GetSendListCount() <= 0)
+				return;
+			m_Req = m_SendList[0];
+		}
 		switch ((NETWORK_STATE)m_Req.GetState())
 		{
 		case NETWORK_STATE.WAIT:
@@ -235,12 +252,14 @@ public class Network : MonoBehaviour
                 break;
 
 		case NETWORK_STATE.RECV:
-				m_SendList.RemoveAt(0);
+				lock (m_SendList) m_SendList.Remove(m_Req);
 			break;
 
 		case NETWORK_STATE.ERROR:
+			// Update destroys the failed request once the worker has moved on to the next one.
+			m_ErrReq = m_Req;
 			m_NetError = true;
-            m_SendList.RemoveAt(0);
+            lock (m_SendList) m_SendList.Remove(m_Req);
 		    break;
 		}
 	}
@@ -261,13 +280,13 @@ public class Network : MonoBehaviour
 
             case (int)CMD.SESSION:
                 {
-                    str = "szData=" + Crypt.EncodeTo64(rsa);
+                    str = "szData=" + System.Uri.EscapeDataString(Crypt.EncodeTo64(rsa));
                 }
 		        break;
 
             default:
                 {
-                    str = "szData=" + m_szSessionKey + Crypt.EncodeTo64(rsa);
+                    str = "szData=" + System.Uri.EscapeDataString(m_szSessionKey + Crypt.EncodeTo64(rsa));
                 }
 		        break;
 		}
@@ -335,6 +354,7 @@ public class Network : MonoBehaviour
 		}
         catch(System.Exception)
         {
+            request.SetState((int)NETWORK_STATE.ERROR);
             m_ErrorCode = Network.SERVER_DONW;
         }
     }
@@ -350,7 +370,7 @@ public class Network : MonoBehaviour
 	private void ReSendErrorPacket()
 	{
 		m_Req.SetState((int)NETWORK_STATE.WAIT);
-		m_SendList.Add(m_Req);
+		lock (m_SendList) m_SendList.Add(m_Req);
 	}
 
 	public void NetError(int code)
@@ -370,6 +390,6 @@ public class Network : MonoBehaviour
 
 	public void CleanBuf()
 	{
-		m_SendList.Clear();
+		lock (m_SendList) m_SendList.Clear();
 	}
 }

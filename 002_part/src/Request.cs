@@ -75,7 +75,7 @@ public class Request : MonoBehaviour
 
 	public void InsertString(string szValue, string key)
 	{
-	    m_szSendBuf += key + "=" + szValue + "&";
+	    m_szSendBuf += key + "=" + System.Uri.EscapeDataString(szValue) + "&";
 	}
 
 	public void Ask(Network.CMD nCmd)
@@ -152,9 +152,9 @@ public class Request : MonoBehaviour
 	    var Buf2 = Buf[0].Split('&');
 	    foreach (string buf3 in Buf2)
 	    {
-	        if (buf3.Contains(str))
+	        if (buf3.StartsWith(str + "="))
 	        {
-	            return buf3.Replace(str + "=",string.Empty);
+	            return System.Uri.UnescapeDataString(buf3.Substring(str.Length + 1));
 	        }
 	    }
         return null;

@@ -205,8 +205,9 @@ public class SoundBGMManager : MonoBehaviour {
 					audio.Stop();
 					audio.clip				= m_BgmClip[m_nNowPlayBgmID];
 					// m_bChangeing stays true and m_bVolumeDown is now false, so the next frames
-					// fade the new clip up.
-					audio.Play();
+					// fade the new clip up. Muted meanwhile, it waits for SetEnableBGMSound(true).
+					if( m_bEnableBGMSound )
+						audio.Play();
 					
 					m_bNowBgmPlay = true;
 				}

@@ -58,7 +58,7 @@ public class StringManager : MonoBehaviour {
 		AddStringData( 3, 	"공격력", 					"ATK", 							"ATK", 						"ATK" );
 		AddStringData( 4, 	"체력", 					"HP", 							"HP", 						"HP" );
 		AddStringData( 5, 	"무기개조", 				"Gun Renovation", 				"武器改造", 					"武器改造" );
-		AddStringData( 6, 	"연사", 					"shooting", 					"射击", 					"撮影" );
+		AddStringData( 6, 	"연사", 					"shooting", 					"撮影", 					"射击" );
 		AddStringData( 7, 	"총알", 					"Bullet", 						"弾丸", 						"子弹" );
 		AddStringData( 8, 	"관통", 					"Penetration", 					"貫通", 						"渗透" );
 		AddStringData( 9, 	"크리티컬", 				"Critical", 					"クリティカル", 				"危急" );

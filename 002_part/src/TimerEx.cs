@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Singleton that queues delayed callbacks; new entries go to a buffer and join the live list on
@@ -52,11 +53,12 @@ public class TimerEx : MonoBehaviour{
 	}
 	
 	/// <summary>
-	/// Only flags the entry; Update removes it, so this is callable while FixedUpdate is iterating.
+	/// Only flags the entry, live or still in the buffer; Update removes it, so this is callable
+	/// while FixedUpdate is iterating.
 	/// </summary>
 	public void DelTimerExInfo(TimerExInfo _info)
 	{
-		foreach (TimerExInfo _info2 in m_listTimerExInfo) {
+		foreach (TimerExInfo _info2 in m_listTimerExInfo.Concat(m_listTimerExInfoBuffer)) {
 			if(_info2 == _info)
 			{
 				_info2.m_bDestory = true;
@@ -69,7 +71,7 @@ public class TimerEx : MonoBehaviour{
 	/// </summary>
 	public void DelTimerExInfo(DeleFuncVoid func)
 	{
-		foreach (TimerExInfo _info in m_listTimerExInfo) {
+		foreach (TimerExInfo _info in m_listTimerExInfo.Concat(m_listTimerExInfoBuffer)) {
 			if(_info.m_OnCallBack == func)
 			{
 				_info.m_bDestory = true;

@@ -162,18 +162,19 @@ public class UtilityEx : MonoBehaviour
 		fResult += Camera.main.transform.eulerAngles.y+90f; // 카메라
 
 		// 360.f로 제한
-		if(fResult > 360) fResult -= 360f;
+		while(fResult > 360) fResult -= 360f;
 
 		return fResult;
 	}
 
 	/// <summary>
 	/// Builds digits least significant first and inserts a comma every third; e.g. 1234567 gives
-	/// "1,234,567". For a negative count the loop runs once and yields only the last digit's
-	/// remainder, e.g. -5 gives "-5", -12 gives "-2".
+	/// "1,234,567". A negative count gets its sign in front, e.g. -1234 gives "-1,234".
 	/// </summary>
 	public static string SetCountComma( int count )
 	{
+		if( count < 0 )
+			return "-" + SetCountComma( -count );
 		System.Collections.ArrayList _alNumber = new System.Collections.ArrayList();
 		int _i = 0;
 		int _j = 0;

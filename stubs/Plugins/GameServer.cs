@@ -1,6 +1,6 @@
 // Stand-in for the game's HTTP server (the one Network posts to): a small HTTP server on 127.0.0.1, at a
-// free port, serving the six paths of Network.URL. The body "szData=..." is read as the client sends it
-// (unescaped): for SESSION the base64 of the request's data, for the later commands a session key this
+// free port, serving the six paths of Network.URL. The body "szData=..." is a form field, URL-decoded:
+// for SESSION the base64 of the request's data, for the later commands a session key this
 // server gave, then the base64. Each command is answered with the base64 of a JSON reply computed from the
 // request, "error" being one of Network's API error codes:
 //   game/times                     {"error":"0","time":the Unix time of the request} (the client sends no data)
@@ -98,7 +98,7 @@ public class GameServer
 			answer["time"] = ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds).ToString();
 		else
 		{
-			string data = body.StartsWith("szData=") ? body.Substring("szData=".Length) : null;
+			string data = body.StartsWith("szData=") ? WebUtility.UrlDecode(body.Substring("szData=".Length)) : null;
 			if (data == null)
 				return Refuse(400);
 			string key = path == PATH[1] ? string.Empty : m_listSession.FirstOrDefault(k => data.StartsWith(k));
