@@ -56,6 +56,9 @@ public class MonsterTests
 	public void MonstersOfTheFirstWaveAppearThenChaseAndSmashTheHero()
 	{
 		MonsterWaveController wave = StartStage(0);
+		// The list's children are the appear points; the list itself stays active.
+		Assert.Equal(6, wave.m_mobAppearPointList.m_listAppearPointInfo.Count);
+		Assert.True(wave.m_mobAppearPointList.gameObject.activeSelf);
 		Engine.Frames(16);
 		MonsterController mob = wave.m_listMonster.Single();
 		Assert.Equal(1, mob.m_mobStatus.m_nMonsterIndex);

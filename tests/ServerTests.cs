@@ -74,7 +74,10 @@ public class ServerTests : IDisposable
 	public void ACommandAfterSessionIsSentBehindTheSessionKeyTheServerGave()
 	{
 		List<JSONNode> replies = new List<JSONNode>();
-		NewRequest(replies).JsonAsk(Network.CMD.SESSION);
+		// The name's base64 holds a '+', which the form body must escape.
+		Request session = NewRequest(replies);
+		session.JsonInsertString("\u52C7\u8005", "id");
+		session.JsonAsk(Network.CMD.SESSION);
 		FramesUntil(() => replies.Count == 1);
 		Network.GetPtr().SetSessionKey(replies[0]["session"]);
 
@@ -120,6 +123,27 @@ public class ServerTests : IDisposable
 		Assert.Equal(listening ? 6 : 0, m_server.Refused);
 		Assert.Empty(replies);
 		Assert.True(req != null);
+	}
+
+	// A send that fails before any answer (an address without its scheme) ends in server down too.
+	[Fact]
+	public void ASendThatFailsBeforeAnyAnswerEndsInServerDown()
+	{
+		Network.GetPtr().m_szHttps = m_server.Address.Substring("http://".Length);
+		Request req = NewRequest(new List<JSONNode>());
+		req.Ask(Network.CMD.GET_TIME);
+		FramesUntil(() => req.GetState() == (int)Network.NETWORK_STATE.ERROR && Network.GetPtr().GetSendListCount() == 0);
+	}
+
+	// Ask's key-value buffer keeps a value with '&' and '=' whole.
+	[Fact]
+	public void AskValuesWithAnAmpersandOrAnEqualsSignStayWhole()
+	{
+		Request req = NewRequest(new List<JSONNode>());
+		req.InsertString("Tom & Jerry = 2", "name");
+		req.InsertInt(3, "level");
+		Assert.Equal("Tom & Jerry = 2", req.GetParmeter("name"));
+		Assert.Equal("3", req.GetParmeter("level"));
 	}
 
 	[Fact]

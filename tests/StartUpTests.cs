@@ -75,6 +75,7 @@ public class StartUpTests
 		int calls = 0, cancelledCalls = 0;
 		TimerEx.GetClass().AddTimerExInfo(0.5f, 1, () => calls++);
 		TimerExInfo cancelled = TimerEx.GetClass().AddTimerExInfo(0.2f, 1, () => cancelledCalls++);
+		TimerEx.GetClass().DelTimerExInfo(TimerEx.GetClass().AddTimerExInfo(0.2f, 1, () => cancelledCalls++));
 		Engine.Frames(2);
 		TimerEx.GetClass().DelTimerExInfo(cancelled);
 		Engine.Frames(10);

@@ -169,6 +169,12 @@ public class TitleLobbyTests
 		Assert.Contains("HeroUpgrade_0/Slot_0/Label_Max: MAX", screen);
 		Assert.DoesNotContain("HeroUpgrade_0/Slot_0/Label_price", screen);
 		Assert.Contains("nothing to tap", Type("tap HeroUpgrade_0/Slot_0/BtnUpgrade"));
+
+		// Refilled below the cap, the slot sells again.
+		Player.m_listHeroInfo[0].m_heroStatUpGradeInfos[0].m_nLevel = 4;
+		Find("HeroUpgrade_0").GetComponent<CtrlHeroUpgrade>().SetHeroStatInfo();
+		Type("tap HeroUpgrade_0/Slot_0/BtnUpgrade");
+		Assert.Contains("HeroUpgrade_0/Slot_0/Label_name: Base Attack - LV5", Screen());
 	}
 
 	[Fact]
@@ -275,6 +281,11 @@ public class TitleLobbyTests
 		Type("tap BtnActiveSound", "tap BtnChangeChar", "frames 1");
 		Assert.True(music.isPlaying);
 		Assert.True(SoundFXManager.GetClass().m_NowPlayList.Single().audio.isPlaying);
+
+		// Muted while fading out to another track, the music stays off when the fade ends.
+		SoundBGMManager.GetClass().PlayBgm(5);
+		Type("tap BtnActiveSound", "frames 60");
+		Assert.False(music.isPlaying);
 	}
 
 	// The price is the current level's cost; the table's last level shows MAX.
