@@ -117,6 +117,29 @@ public class MonsterTests
 		Assert.DoesNotContain("Error", errors.ToString());
 	}
 
+	// A smash (monster 1) and a moving smash (boss 20 at its AI step 1) hit the hero in front when
+	// the monster faces just west of north and the hero steps to just east of it before the hit.
+	[Theory]
+	[InlineData(1, 0, 980f)]
+	[InlineData(20, 1, 940f)]
+	public void ASmashHitsTheHeroInFrontAcrossTheNorthOfItsFacing(int nMob, int nAIStep, float fHpLeft)
+	{
+		MonsterWaveController wave = StartStage(0);
+		MonsterController mob = Spawn(wave, nMob);
+		mob.m_nNowAIStep = nAIStep;
+		for (int i = 0; i < 300 && mob.m_nowEenemyState != E_MONSTER_STATE.ATTACK; i++)
+			Engine.Frame();
+		// The facing is taken at the end of the skill's delay (0.3 s), the hit window opens at 0.8 s.
+		mob.transform.position = new Vector3(0f, 0f, -1.5f);
+		Transform hero = HeroController.GetClass().transform;
+		hero.position = new Vector3(-0.2f, 0f, 0f);
+		Engine.Frames(15);
+		Assert.True(mob.m_fAtkDirection > 350f);
+		hero.position = new Vector3(0.2f, 0f, 0f);
+		Engine.Frames(15);
+		Assert.Equal(fHpLeft, HeroHp());
+	}
+
 	[Fact]
 	public void AHitMonsterShowsItsGaugeAndWhenKilledDropsACoinForTheGoldAndCountsAKill()
 	{
