@@ -140,6 +140,24 @@ public class MonsterTests
 		Assert.Equal(fHpLeft, HeroHp());
 	}
 
+	// The hero's stun punch, aimed at the nearest monster just west of north, also hits the one
+	// beside it just east of north.
+	[Fact]
+	public void TheStunPunchHitsBothMonstersInFrontEitherSideOfNorth()
+	{
+		MonsterWaveController wave = StartStage(0);
+		MonsterController west = Spawn(wave, 1);
+		MonsterController east = Spawn(wave, 1);
+		for (int i = 0; i < 300 && east.m_nowEenemyState == E_MONSTER_STATE.APPEAR; i++)
+			Engine.Frame();
+		west.transform.position = new Vector3(-0.1f, 0f, 2f);
+		east.transform.position = new Vector3(0.15f, 0f, 2.5f);
+		Assert.True(Program.Tap("BtnSkill1"));
+		Engine.Frames(30);
+		Assert.True(west.m_mobStatus.m_fNowHp < west.m_mobStatus.m_fMaxHp);
+		Assert.True(east.m_mobStatus.m_fNowHp < east.m_mobStatus.m_fMaxHp);
+	}
+
 	[Fact]
 	public void AHitMonsterShowsItsGaugeAndWhenKilledDropsACoinForTheGoldAndCountsAKill()
 	{

@@ -1697,8 +1697,8 @@ public class HeroController : MonoBehaviour
 					
 					fTemp1 = UtilityEx.GetDegree(fTemp1);
 					// Only monsters within 45 degrees either side of the aim direction are hit.
-					// The difference is folded so that 350 counts as 10.
-					fTemp1 = Mathf.Abs( m_fNowAtkDirection + 360.0f - fTemp1 );
+					// The difference is wrapped into one turn and folded so that 350 counts as 10.
+					fTemp1 = Mathf.Abs( ( m_fNowAtkDirection + 360.0f - fTemp1 ) % 360.0f );
 					
 					if ( fTemp1 > 180.0f )
 					{
