@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 (stage battle, the hero's side) and 13 (pause) through the Player's builders, and the
+// The stage battle (the hero's side) and pause through the Player's builders, and the
 // rules they rest on.
 public class BattleTests
 {
@@ -11,7 +11,7 @@ public class BattleTests
 	{
 		GameWorld.Reset();
 		Builders.Register();
-		// The lobby is another issue's scene; an empty one stands in for it here.
+		// An empty scene stands in for the lobby here.
 		Engine.RegisterScene("lobby", () => new GameObject("Lobby"));
 	}
 

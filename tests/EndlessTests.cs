@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 (endless mode) and 15 (the gift after a battle) through the Player's builders, and the
+// Endless mode and the gift after a battle through the Player's builders, and the
 // rules they rest on.
 public class EndlessTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1-5: 001_part's scripts on the engine stand-in's frame loop.
+// 001_part's five scripts on the engine stand-in's frame loop.
 public class EngineScriptsTests
 {
 	public EngineScriptsTests()

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 12, the monsters' side (waves, chasing, skills, damage, death and drops, bosses, meteors)
+// The stage battle, the monsters' side (waves, chasing, skills, damage, death and drops, bosses, meteors)
 // through the Player's builders, and the rules it rests on.
 public class MonsterTests
 {

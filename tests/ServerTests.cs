@@ -6,7 +6,7 @@ using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 (Request through Network's worker to the game server stand-in) and 19 (Crypt), and the
+// Request through Network's worker to the game server stand-in, Crypt, and the
 // rules they rest on.
 public class ServerTests : IDisposable
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 6 (start-up: tables, new player or save, language) and the rules it rests on.
+// Start-up (tables, new player or save, language) and the rules it rests on.
 public class StartUpTests
 {
 	public StartUpTests()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 11, 16 and 17 (title, lobby, upgrades, gold store, stage select, saving, sound) through
+// The title, lobby, upgrades, gold store, stage select, saving and sound through
 // the Player's builders, typed commands and frame loop, and the rules they rest on.
 public class TitleLobbyTests
 {
@@ -59,7 +59,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job6_TheTitleScreenShowsAtStartUp()
+	public void TheTitleScreenShowsAtStartUp()
 	{
 		Program.Start();
 		string screen = Screen();
@@ -74,7 +74,7 @@ public class TitleLobbyTests
 	[InlineData(12, 2, 2, false)]
 	[InlineData(38, 1, 7, false)]
 	[InlineData(39, 1, 7, true)]
-	public void Job7_TheTitleShowsTheHeroAndTheBossOfTheProgress(int nClearIndex, int nHero, int nBoss, bool bAllClear)
+	public void TheTitleShowsTheHeroAndTheBossOfTheProgress(int nClearIndex, int nHero, int nBoss, bool bAllClear)
 	{
 		Player.m_nStageClearIndex = nClearIndex;
 		Player.m_nowSelectHero = (E_HERO_TYPE)nHero;
@@ -87,7 +87,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job7_TitleLoginEscapeAndGameStart()
+	public void TitleLoginEscapeAndGameStart()
 	{
 		Program.Start();
 		Type("offline on", "tap BtnLogin", "frames 1");
@@ -115,7 +115,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job8_LobbyChangeHeroTogglesScreensAndEscapeToTitle()
+	public void LobbyChangeHeroTogglesScreensAndEscapeToTitle()
 	{
 		StartInLobby();
 		Assert.Contains("HeroUpgrade_0/LabelName: Black King", Screen());
@@ -144,7 +144,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job9_UpgradesSpendGoldUpToMaxAndOfferTheStoreWhenShort()
+	public void UpgradesSpendGoldUpToMaxAndOfferTheStoreWhenShort()
 	{
 		StartInLobby();
 		Type("tap HeroUpgrade_0/Slot_0/BtnUpgrade", "tap HeroUpgrade_0/Slot_0/BtnUpgrade");
@@ -178,7 +178,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job10_TheGoldStoreAnswersUnpaidAndCloses()
+	public void TheGoldStoreAnswersUnpaidAndCloses()
 	{
 		StartInLobby();
 		Type("tap BtnBuyGold1", "frames 1");
@@ -206,7 +206,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job11_StageSelectPagesStarsLocksAndAnOpenStage()
+	public void StageSelectPagesStarsLocksAndAnOpenStage()
 	{
 		Player.m_nStageClearIndex = 11;
 		Player.m_nStageClearStars[0] = 3;
@@ -237,7 +237,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job16_ProgressIsThereOnTheNextRun()
+	public void ProgressIsThereOnTheNextRun()
 	{
 		StartInLobby();
 		Type("tap HeroUpgrade_0/Slot_1/BtnUpgrade", "tap BtnActiveSound", "key Escape", "frames 1", "tap BtnYes", "frames 35");
@@ -257,7 +257,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job16_QuittingThePlayerClosesTheAppAndKeepsTheProgress()
+	public void QuittingThePlayerClosesTheAppAndKeepsTheProgress()
 	{
 		StartInLobby();
 		Program.Run(new StringReader("tap HeroUpgrade_0/Slot_1/BtnUpgrade\ntap BtnActiveSound\nframes 2\nquit\n"), new StringWriter());
@@ -266,7 +266,7 @@ public class TitleLobbyTests
 	}
 
 	[Fact]
-	public void Job17_MusicPlaysAndTheSoundToggleMutesMusicAndEffects()
+	public void MusicPlaysAndTheSoundToggleMutesMusicAndEffects()
 	{
 		StartInLobby();
 		AudioSource music = SoundBGMManager.GetClass().m_BgmAudioSource;
