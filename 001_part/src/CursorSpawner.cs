@@ -6,32 +6,32 @@ public class CursorSpawner : MonoBehaviour
 {
 	public GameObject[] cursors;
 	public GameObject[] cursorManagers;
-	private int y;	
+	private int cursorIndex;	
 	
 	public virtual void Update()
 	{
 		if (Input.GetKeyDown("space"))
 		{
 			// Every object tagged Cursor is removed before the next pair is spawned.
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Cursor");
+			GameObject[] oldCursors = GameObject.FindGameObjectsWithTag("Cursor");
 			
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < oldCursors.Length; i++)
 			{
-				UnityEngine.Object.Destroy(array[i]);
+				UnityEngine.Object.Destroy(oldCursors[i]);
 			}
 			
-			GameObject cursor = (GameObject)UnityEngine.Object.Instantiate(cursors[y], new Vector3(transform.position.x, 0.001f, transform.position.z), transform.rotation);
-			GameObject cursorManager = (GameObject)UnityEngine.Object.Instantiate(cursorManagers[y], transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(cursors[cursorIndex], new Vector3(transform.position.x, 0.001f, transform.position.z), transform.rotation);
+			UnityEngine.Object.Instantiate(cursorManagers[cursorIndex], transform.position, transform.rotation);
 			
 			// Cycles and wraps to 0; cursorManagers needs at least as many entries as cursors.
-			if (y < cursors.Length - 1)
+			if (cursorIndex < cursors.Length - 1)
 			{
-				y++;
-				Debug.Log(y);
+				cursorIndex++;
+				Debug.Log(cursorIndex);
 			}
 			else
 			{
-				y = 0;
+				cursorIndex = 0;
 			}
 		}
 	}

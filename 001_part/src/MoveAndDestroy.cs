@@ -13,13 +13,11 @@ public class MoveAndDestroy : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		float positionX;
 		// Moves 0.005 per frame, so from x 0 it is removed after about 1000 frames.
 		if (!(gameObject.transform.position.x > 5f))
 		{
-			positionX = gameObject.transform.position.x + positionIncrement;
 			Vector3 position = gameObject.transform.position;
-			position.x = positionX;
+			position.x = gameObject.transform.position.x + positionIncrement;
 			gameObject.transform.position = position;
 		}
 		else

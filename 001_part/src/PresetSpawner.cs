@@ -8,7 +8,7 @@ public class PresetSpawner : MonoBehaviour
 	public GameObject[] presets;
 	public float delay;
 	private GameObject selectedPreset;
-	private int x;
+	private int presetIndex;
 	
 	/// <summary>
 	/// Spawns at once, then again every delay seconds while the coroutine runs.
@@ -24,17 +24,17 @@ public class PresetSpawner : MonoBehaviour
 	
 	public virtual void GeneratePreset()
 	{
-		selectedPreset = presets[x];
-		GameObject dockPreset = (GameObject)UnityEngine.Object.Instantiate(selectedPreset, transform.position, transform.rotation);
+		selectedPreset = presets[presetIndex];
+		UnityEngine.Object.Instantiate(selectedPreset, transform.position, transform.rotation);
 		
 		// Presets spawn in array order, wrapping back to the first.
-		if (x < presets.Length - 1)
+		if (presetIndex < presets.Length - 1)
 		{
-			x++;
+			presetIndex++;
 		}
 		else
 		{
-			x = 0;
+			presetIndex = 0;
 		}
 	}
 }
