@@ -71,35 +71,35 @@ public class HeroController : MonoBehaviour
 
 		// Both angles are shifted by 360 and wrapped into 0..360 before the sector tests. A
 		// direction of -90 becomes 270 and lands in the last sector, which is centred on 270.
-		float fDiff1 = (m_fNowDirection + 360.0f) % 360.0f;
-		float fDiff2 = (m_fNowAtkDirection + 360.0f) % 360.0f;
+		float fMoveDir = (m_fNowDirection + 360.0f) % 360.0f;
+		float fAtkDir = (m_fNowAtkDirection + 360.0f) % 360.0f;
 
-		if ( fDiff1 <= 45.0f || fDiff1 >= 315.0f )
+		if ( fMoveDir <= 45.0f || fMoveDir >= 315.0f )
 		{
-			if ( fDiff2 <= 45.0f || fDiff2 >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
-			else if ( fDiff2 <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
-			else if ( fDiff2 <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
+			if ( fAtkDir <= 45.0f || fAtkDir >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
+			else if ( fAtkDir <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
+			else if ( fAtkDir <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
 			else														motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
 		}
-		else if ( fDiff1 <= 135.0f )
+		else if ( fMoveDir <= 135.0f )
 		{
-			if ( fDiff2 <= 45.0f || fDiff2 >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
-			else if ( fDiff2 <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
-			else if ( fDiff2 <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
+			if ( fAtkDir <= 45.0f || fAtkDir >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
+			else if ( fAtkDir <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
+			else if ( fAtkDir <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
 			else														motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
 		}
-		else if ( fDiff1 <= 225.0f )
+		else if ( fMoveDir <= 225.0f )
 		{
-			if ( fDiff2 <= 45.0f || fDiff2 >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
-			else if ( fDiff2 <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
-			else if ( fDiff2 <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
+			if ( fAtkDir <= 45.0f || fAtkDir >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
+			else if ( fAtkDir <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
+			else if ( fAtkDir <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
 			else														motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
 		}
 		else
 		{
-			if ( fDiff2 <= 45.0f || fDiff2 >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
-			else if ( fDiff2 <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
-			else if ( fDiff2 <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
+			if ( fAtkDir <= 45.0f || fAtkDir >= 315.0f )					motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_LL];
+			else if ( fAtkDir <= 135.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_B];
+			else if ( fAtkDir <= 225.0f )								motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_RR];
 			else														motionDt = m_motionDatas[(int)E_HERO_ACTION_STATE.RUN_ATK_F];
 		}
 
@@ -374,18 +374,18 @@ public class HeroController : MonoBehaviour
 	/// <param name="state">State.</param>
 	public HealthState GetHealthState( E_HEALTH_STATE state ) 
 	{
-		HealthState component = null;
+		HealthState healthState = null;
 
 		foreach ( HealthState _state in m_listHealthState ) 
 		{
 			if ( _state.m_healthState == state ) 
 			{
-				component = _state;
+				healthState = _state;
 				break;
 			}
 		}
 		
-		return component;
+		return healthState;
 	}
 
 	/// <summary>
@@ -480,7 +480,7 @@ public class HeroController : MonoBehaviour
 
 				case E_HEALTH_STATE.DRAGGED:
 					{
-						// When a drag ends, a guaranteed 2.5 second stun follows. The stun is
+						// When a drag ends, a 2.5 second stun (active rate 100) follows. The stun is
 						// appended to the list while this loop is still scanning it.
 						HealthState state = new HealthState ();
 						state.m_fLifeTime = 2.5f;
@@ -1007,7 +1007,7 @@ public class HeroController : MonoBehaviour
 		InGameUIManager.GetClass().ShowHeroUpgradePopup( true );
 	}
 
-	void setGravity( int num )
+	void setGravity( int nFallSpeed )
 	{
 		// 중력이 적용되지 않는 경우 처리
 		if (GetHealthState (E_HEALTH_STATE.DRAGGED) != null)
@@ -1019,9 +1019,9 @@ public class HeroController : MonoBehaviour
 
 		if (m_charController.isGrounded == false)
 		{
-			// num is a fall speed in units per second. It is only applied while the controller is
+			// nFallSpeed is in units per second. It is only applied while the controller is
 			// off the ground.
-			float fPower = -(num * Time.deltaTime);
+			float fPower = -(nFallSpeed * Time.deltaTime);
 			Vector3 vDir = new Vector3 (0.0f, fPower, 0.0f);
 			
 			m_charController.Move (vDir);
@@ -1304,11 +1304,11 @@ public class HeroController : MonoBehaviour
 			float fFireDir = _fAtkDirection - fAddDirection;
 
 			GameObject vObjBullet = Instantiate( _motionInfo.effectData[0].effectObject, _startTransform.position, 
-			                                     Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up)) as GameObject; 
+			                                     Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up)) as GameObject; 
 
 			vObjBullet.transform.position = _startTransform.position;
 			vObjBullet.transform.forward = gameObject.transform.forward;
-			vObjBullet.transform.rotation = Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up);
+			vObjBullet.transform.rotation = Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up);
 
 			//Bullet
 			BulletLightning vBulletInfo = vObjBullet.GetComponent<BulletLightning>();
@@ -1364,11 +1364,11 @@ public class HeroController : MonoBehaviour
 			float fFireDir = _fAtkDirection - fAddDirection;
 
 			GameObject vObjBullet = Instantiate( _motionInfo.effectData[0].effectObject, _startTransform.position, 
-			                                     Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up)) as GameObject; 
+			                                     Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up)) as GameObject; 
 
 			vObjBullet.transform.position = _startTransform.position;
 			vObjBullet.transform.forward = gameObject.transform.forward;
-			vObjBullet.transform.rotation = Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up);
+			vObjBullet.transform.rotation = Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up);
 
 
 			//Bullet
@@ -1427,11 +1427,11 @@ public class HeroController : MonoBehaviour
 			float fFireDir = _fAtkDirection - fAddTemp;
 
 			GameObject vObjBullet = Instantiate( _motionInfo.effectData[1].effectObject, _startTransform.position, 
-			                                     Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up)) as GameObject; 
+			                                     Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up)) as GameObject; 
 			
 			vObjBullet.transform.position = _startTransform.position;
 			vObjBullet.transform.forward = gameObject.transform.forward;
-			vObjBullet.transform.rotation = Quaternion.AngleAxis((float)(fFireDir + 360.0f), Vector3.up);
+			vObjBullet.transform.rotation = Quaternion.AngleAxis(fFireDir + 360.0f, Vector3.up);
 
 			//Bullet
 			Bullet vBulletInfo = vObjBullet.GetComponent<Bullet>();
@@ -1468,7 +1468,6 @@ public class HeroController : MonoBehaviour
 		HeroSkillInfo skillInfo = m_heroStatus.GetSkillInfo(E_HERO_SKILL_TYPE.LIGHTNING_CYCLE);
 		
 		MotionData _motionInfo = skillInfo.m_motionData;
-		int nWayCount = skillInfo.m_nBulletCount;
 
 		// 정렬.
 		GameObject target = AreaManager.GetClass().GetNowMonsterWaveController().GetShortestDistanceMonster( transform.position, 0.0f, 360.0f );
@@ -1679,11 +1678,9 @@ public class HeroController : MonoBehaviour
 				float fTemp = UtilityEx.GetRadian( 0.0f, 0.0f, vDir.x, vDir.z );
 				float fD = UtilityEx.GetDegree(fTemp);
 				
-				float fRadian = fD;
-
 				GameObject vObjSkill = Instantiate( skillInfo.m_motionData.effectData[1].effectObject, 
 				                                    skillInfo.m_motionData.effectData[1].StartTransform.position, 
-				                                    Quaternion.AngleAxis((float)(fRadian + 360.0f), Vector3.up)) as GameObject;
+				                                    Quaternion.AngleAxis(fD + 360.0f, Vector3.up)) as GameObject;
 				
 				vObjSkill.transform.position = skillInfo.m_motionData.effectData[1].StartTransform.position;
 				vObjSkill.transform.forward = gameObject.transform.forward;
@@ -1736,7 +1733,7 @@ public class HeroController : MonoBehaviour
 						Vector3 vPos = item.transform.position + vVector * 0.5f;
 						vPos.y += 2.0f;
 						
-						GameObject objEffect = Instantiate(skillInfo.m_motionData.effectData[2].effectObject, vPos, Quaternion.identity) as GameObject;
+						Instantiate(skillInfo.m_motionData.effectData[2].effectObject, vPos, Quaternion.identity);
 					}
 				}
 				

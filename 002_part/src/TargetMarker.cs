@@ -58,7 +58,7 @@ public class TargetMarker : MonoBehaviour
 			if(m_bDown)
 			{
 				// Falls at 100 units per second; requires a CharacterController on this object.
-				setGravity((int)100.0f);
+				setGravity(100);
 			}
 		}
 	
@@ -110,7 +110,7 @@ public class TargetMarker : MonoBehaviour
 		shrinkAway = true;	
 	}
 
-	void setGravity(int num)
+	void setGravity(int nFallSpeed)
 	{
 		// A disabled controller halts the fall without clearing m_bDown, so it resumes if
 		// re-enabled.
@@ -119,8 +119,8 @@ public class TargetMarker : MonoBehaviour
 
 		if(!m_charController.isGrounded)
 		{
-			float fForwardSpeed = -(num * Time.deltaTime);
-			Vector3 vF = new Vector3(0, fForwardSpeed, 0);
+			float fFallDistance = -(nFallSpeed * Time.deltaTime);
+			Vector3 vF = new Vector3(0, fFallDistance, 0);
 			m_charController.Move(vF);
 		}
 		else
