@@ -183,7 +183,7 @@ public class MonsterController : MonoBehaviour
 				// The fan is centred on the facing direction, with 15 degrees between shots. For 5
 				// bullets the offset starts at -30, so the shots go out at +30, +15, 0, -15 and
 				// -30 degrees from m_fAtkDirection.
-				float angleOffset = (float)(bulletCount - 1) * 15f / 2f;
+				float angleOffset = (bulletCount - 1) * 15f / 2f;
 				angleOffset *= -1f;
 				if (bulletCount >= 24)
 				{
@@ -196,8 +196,7 @@ public class MonsterController : MonoBehaviour
 					// degrees.
 					float sin = SinCosTables.GetClass().GetSin(direction + 360f);
 					float cos = SinCosTables.GetClass().GetCos(direction + 360f);
-					float y = 0f;
-					Vector3 dir = new Vector3(sin, y, cos);
+					Vector3 dir = new Vector3(sin, 0f, cos);
 					dir.Normalize();
 					Vector3 targetPos = dir * distance + base.transform.position;
 					GameObject canonBullet = UnityEngine.Object.Instantiate(nowMonsterSkillInfo.m_motionData.effectData[0].effectObject, nowMonsterSkillInfo.m_motionData.effectData[0].StartTransform.position, Quaternion.identity) as GameObject;
@@ -349,7 +348,7 @@ public class MonsterController : MonoBehaviour
 			angleGap = 30f;
 		}
 		int bulletCount = nowMonsterSkillInfo.m_nBulletCount;
-		float angleOffset = (float)(bulletCount - 1) * angleGap / 2f;
+		float angleOffset = (bulletCount - 1) * angleGap / 2f;
 		angleOffset *= -1f;
 		if (bulletCount >= 24)
 		{
@@ -806,7 +805,7 @@ public class MonsterController : MonoBehaviour
 				GameObject coin = UnityEngine.Object.Instantiate(coinPrefab, dropPos, Quaternion.identity) as GameObject;
 				// The boss splits its gold across 7 coins at 14% each, truncated. For example, 100
 				// gold gives 7 × 14 = 98 in total.
-				coin.GetComponent<CoinEx>().m_nGold = (int)((float)m_mobStatus.m_nDropGold * 0.14f);
+				coin.GetComponent<CoinEx>().m_nGold = (int)(m_mobStatus.m_nDropGold * 0.14f);
 			}
 		}
 		else
@@ -880,8 +879,7 @@ public class MonsterController : MonoBehaviour
 		}
 		if (m_nowEenemyState != state && m_nowMotionData != null)
 		{
-			EffectData[] effectDatas = m_nowMotionData.effectData;
-			foreach (EffectData effect in effectDatas)
+			foreach (EffectData effect in m_nowMotionData.effectData)
 			{
 				// Leaving a motion destroys its effects, except those flagged to always persist.
 				if (!effect.m_bAlwaysCreate)
@@ -1055,8 +1053,7 @@ public class MonsterController : MonoBehaviour
 			m_fHitStayTime += Time.deltaTime;
 			if (m_fHitStayTime >= m_fHitStayTimeMax)
 			{
-				Material[] materials = m_skmr.materials;
-				foreach (Material material in materials)
+				foreach (Material material in m_skmr.materials)
 				{
 					material.SetFloat("_Shininess", 2f);
 				}
@@ -1065,8 +1062,7 @@ public class MonsterController : MonoBehaviour
 			}
 			else
 			{
-				Material[] materials = m_skmr.materials;
-				foreach (Material material in materials)
+				foreach (Material material in m_skmr.materials)
 				{
 					material.SetFloat("_Shininess", 20f);
 				}
@@ -1239,7 +1235,7 @@ public class MonsterController : MonoBehaviour
 		m_mobStatus.m_fNowHp = baseInfo.m_fHp * state.m_fHpRate;
 		m_mobStatus.m_fNowMoveSpeed = baseInfo.m_fMoveSpeed * state.m_fMoveSpeedRate;
 		// Move speed is capped at 8.5 after wave scaling.
-		if ((double)m_mobStatus.m_fNowMoveSpeed >= 8.5)
+		if (m_mobStatus.m_fNowMoveSpeed >= 8.5)
 		{
 			m_mobStatus.m_fNowMoveSpeed = 8.5f;
 		}
@@ -1281,7 +1277,7 @@ public class MonsterController : MonoBehaviour
 				m_mobStatus.m_skillInfos[k].m_fAtkPowerRange = skillInfo.m_fAtkPowerRange;
 				m_mobStatus.m_skillInfos[k].m_fMoveSpeedRate = skillInfo.m_fMoveSpeedRate;
 				m_mobStatus.m_skillInfos[k].m_fBulletSpeed = skillInfo.m_fBulletSpeed * state.m_fBulletSpeedRate;
-				m_mobStatus.m_skillInfos[k].m_nBulletCount = (int)((float)skillInfo.m_nBulletCount * state.m_fBulletCountRate);
+				m_mobStatus.m_skillInfos[k].m_nBulletCount = (int)(skillInfo.m_nBulletCount * state.m_fBulletCountRate);
 				// After scaling, bullet count is capped at 9.
 				if (m_mobStatus.m_skillInfos[k].m_nBulletCount >= 9)
 				{
@@ -1361,7 +1357,7 @@ public class MonsterController : MonoBehaviour
 		Vector3 localTarget = base.transform.InverseTransformPoint(m_targetObject.transform.position);
 		// Converts the target's local bearing to degrees and adds the current yaw, which gives a
 		// world yaw.
-		angle = Mathf.Atan2(localTarget.x, localTarget.z) * 57.29578f + base.transform.eulerAngles.y + angle;
+		angle = Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg + base.transform.eulerAngles.y + angle;
 		Quaternion lookRotation = Quaternion.Euler(0f, angle, 0f);
 		if (bSlerp)
 		{
@@ -1402,7 +1398,7 @@ public class MonsterController : MonoBehaviour
 		float angle = 0f;
 		Vector3 localTarget = base.transform.InverseTransformPoint(posTarget);
 		// Same as the overload above, with a slower factor of 10 × deltaTime.
-		angle = Mathf.Atan2(localTarget.x, localTarget.z) * 57.29578f + base.transform.eulerAngles.y + angle;
+		angle = Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg + base.transform.eulerAngles.y + angle;
 		Quaternion lookRotation = Quaternion.Euler(0f, angle, 0f);
 		if (bSlerp)
 		{
@@ -1464,10 +1460,9 @@ public class MonsterController : MonoBehaviour
 			}
 			else
 			{
-				int[] fxSoundIndexForStarts = m_nowMotionData.fxSoundIndexForStarts;
-				foreach (int fIndex in fxSoundIndexForStarts)
+				foreach (int nFxIndex in m_nowMotionData.fxSoundIndexForStarts)
 				{
-					SoundFXManager.GetClass().PlayFx(fIndex, true);
+					SoundFXManager.GetClass().PlayFx(nFxIndex, true);
 				}
 			}
 		}
@@ -1513,7 +1508,7 @@ public class MonsterController : MonoBehaviour
 		}
 	}
 
-	public void SetDamage(AttackInfo pAttInfo, float baseDamage, object posBullet = null, bool bMove = true, bool bCritical = false, bool bRunHit = false)
+	public void SetDamage(AttackInfo pAttInfo, float baseDamage, object dirBullet = null, bool bMove = true, bool bCritical = false, bool bRunHit = false)
 	{
 		if (InGameManager.GetClass().m_bEndPlay)
 		{
@@ -1552,10 +1547,10 @@ public class MonsterController : MonoBehaviour
 			SetMonsterState(E_MONSTER_STATE.DOWN);
 			// Death knockback covers 2.6 to 3.9 units, since Range(1, 15) yields 1 to 14. The
 			// tween takes half that distance in seconds.
-			float pushDistance = 2.5f + (float)UnityEngine.Random.Range(1, 15) * 0.1f;
+			float pushDistance = 2.5f + UnityEngine.Random.Range(1, 15) * 0.1f;
 			Vector3 monsterPos = base.gameObject.transform.position;
 			Vector3 hitPos;
-			if (posBullet == null)
+			if (dirBullet == null)
 			{
 				// With no bullet direction the hero's position is the hit point: push away from it.
 				hitPos = HeroController.GetClass().gameObject.transform.position;
@@ -1563,7 +1558,7 @@ public class MonsterController : MonoBehaviour
 			}
 			else
 			{
-				hitPos = (Vector3)posBullet;
+				hitPos = (Vector3)dirBullet;
 			}
 			monsterPos.y = 0f;
 			hitPos.y = 0f;
@@ -1596,23 +1591,23 @@ public class MonsterController : MonoBehaviour
 			}
 			if (bRunHit)
 			{
-				// bRunHit needs posBullet to be non-null, because it is unboxed here.
-				CancelMotion((Vector3)posBullet);
+				// bRunHit needs dirBullet to be non-null, because it is unboxed here.
+				CancelMotion((Vector3)dirBullet);
 			}
 		}
 	}
 
-	public void CancelMotion(Vector3 posBullet)
+	public void CancelMotion(Vector3 dirBullet)
 	{
 		SetMonsterState(E_MONSTER_STATE.HIT);
 		// Drops pending window-open timers, so an interrupted attack cannot fire.
 		TimerEx.GetClass().DelTimerExInfo(SetActiveAtk);
 		// Hit knockback covers 3.0 to 5.4 units over 0.15 s.
-		float pushDistance = 3f + (float)UnityEngine.Random.Range(0, 25) * 0.1f;
-		Vector3 hitPos = posBullet;
-		hitPos.y = 0f;
+		float pushDistance = 3f + UnityEngine.Random.Range(0, 25) * 0.1f;
+		Vector3 hitDir = dirBullet;
+		hitDir.y = 0f;
 		Vector3 pushVector = Vector3.zero;
-		pushVector = hitPos * pushDistance;
+		pushVector = hitDir * pushDistance;
 		Vector3 pushTarget = base.gameObject.transform.position + pushVector;
 		iTween.MoveTo(base.gameObject, pushTarget, 0.15f);
 		Vector3 lookDir = pushVector.normalized;
@@ -1697,8 +1692,7 @@ public class MonsterController : MonoBehaviour
 			m_NavMeshAgent.enabled = true;
 			// Moves the body out of view before the destroy call.
 			base.transform.position = new Vector3(9999f, 9999f, 9999f);
-			EffectData[] effectDatas = base.gameObject.GetComponentsInChildren<EffectData>();
-			foreach (EffectData effectData in effectDatas)
+			foreach (EffectData effectData in base.gameObject.GetComponentsInChildren<EffectData>())
 			{
 				if (!(effectData == null))
 				{
