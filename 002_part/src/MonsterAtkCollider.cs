@@ -26,8 +26,8 @@ public class MonsterAtkCollider : MonoBehaviour {
 			return;
 		}
 		
-		// Only objects on layer 9 take the hit.
-		if (other.gameObject.layer == 9) {
+		// Only objects on the hero's layer take the hit.
+		if (other.gameObject.layer == (int)E_LAYER_KIND.HERO) {
 			HeroController.GetClass().AddDamage(m_mobCtrl.GetNowMonsterSkillInfo().m_fAtkPower,true);
 		}
 	}

@@ -126,7 +126,7 @@ public class ParticleBullet : MonoBehaviour
                 // than at the feet.
                 fxPos.y += monster.GetModelHeight() / 2f;
 
-                GameObject objEndFx = Instantiate(m_objEndEffect, fxPos, Quaternion.identity) as GameObject;
+                Instantiate(m_objEndEffect, fxPos, Quaternion.identity);
             }
         }
 

@@ -257,7 +257,7 @@ public class SoundBGMManager : MonoBehaviour {
 		{
 			if(!Application.isLoadingLevel)
 			{
-				GetClass().PlayBgm((int)GetNowGameStateBGMID());
+				GetClass().PlayBgm(GetNowGameStateBGMID());
 
 				break;
 			}

@@ -114,10 +114,10 @@ public class SoundFXManager : MonoBehaviour {
 		m_FxNowDelayTimes[nFxIndex] = 0;
 				
 		GameObject container    = new GameObject("SoundFX");
-		SoundFX PlayFx      = container.AddComponent(typeof(SoundFX)) as SoundFX;
-		PlayFx.InitSoundFX(nFxIndex);
+		SoundFX soundFX     = container.AddComponent(typeof(SoundFX)) as SoundFX;
+		soundFX.InitSoundFX(nFxIndex);
 
-		m_NowPlayList.Add(PlayFx);
+		m_NowPlayList.Add(soundFX);
 	}
 
 	public void StopFx(int nFxIndex)

@@ -23,6 +23,6 @@ public class SoundFxPlayer : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(m_fDelayTime);
 
-		SoundFXManager.GetClass().PlayFx((int)m_nFxSoundIndex);
+		SoundFXManager.GetClass().PlayFx(m_nFxSoundIndex);
 	}
 }

@@ -19,12 +19,12 @@ public class UtilityEx : MonoBehaviour
 	public static Vector3 GetCameraPosition(string name)
 	{
 		Vector3 _vPosition 	= new Vector3(0, 0, 0);
-		GameObject _objHero = null;
+		GameObject _objCamera = null;
 		Camera[] _aResult = (Camera []) FindObjectsOfType (typeof(Camera));
 		foreach (Camera cam in _aResult) {
 			if (cam.name == name) {
-				_objHero = cam.gameObject;
-				_vPosition = _objHero.transform.position;
+				_objCamera = cam.gameObject;
+				_vPosition = _objCamera.transform.position;
 				break;
 			}
 		}
