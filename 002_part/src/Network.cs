@@ -267,7 +267,7 @@ public class Network : MonoBehaviour
 	private void PostSend(Request request)
 	{
         string str = null;
-        string rsa = request.GetSendBuf();
+        string szSendBuf = request.GetSendBuf();
         string url = null;
 
         url = m_szHttps + URL[request.m_nCmd];
@@ -280,13 +280,13 @@ public class Network : MonoBehaviour
 
             case (int)CMD.SESSION:
                 {
-                    str = "szData=" + System.Uri.EscapeDataString(Crypt.EncodeTo64(rsa));
+                    str = "szData=" + System.Uri.EscapeDataString(Crypt.EncodeTo64(szSendBuf));
                 }
 		        break;
 
             default:
                 {
-                    str = "szData=" + System.Uri.EscapeDataString(m_szSessionKey + Crypt.EncodeTo64(rsa));
+                    str = "szData=" + System.Uri.EscapeDataString(m_szSessionKey + Crypt.EncodeTo64(szSendBuf));
                 }
 		        break;
 		}

@@ -148,13 +148,13 @@ public class Request : MonoBehaviour
 
     public string GetParmeter(string str)
 	{
-	    var Buf = m_szSendBuf.Split('?');
-	    var Buf2 = Buf[0].Split('&');
-	    foreach (string buf3 in Buf2)
+	    var szParts = m_szSendBuf.Split('?');
+	    var szParams = szParts[0].Split('&');
+	    foreach (string szParam in szParams)
 	    {
-	        if (buf3.StartsWith(str + "="))
+	        if (szParam.StartsWith(str + "="))
 	        {
-	            return System.Uri.UnescapeDataString(buf3.Substring(str.Length + 1));
+	            return System.Uri.UnescapeDataString(szParam.Substring(str.Length + 1));
 	        }
 	    }
         return null;
