@@ -190,7 +190,6 @@ public class PlayerInfinityInfo
 
 	public void SetReadData (string str)
 	{
-		string strPlayerDataTotal = str;
 		JSONNode jsonData = JSONNode.Parse (str);
 		
 		//바로 int 로 파싱

@@ -222,7 +222,6 @@ public class PlayerInfo
 
 	public void SetReadData (string str)
 	{
-		string strPlayerDataTotal = str;
 		JSONNode jsonData = JSONNode.Parse (str);
 
 		//바로 int 로 파싱

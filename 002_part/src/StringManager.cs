@@ -132,9 +132,7 @@ public class StringManager : MonoBehaviour {
 			return string.Empty;
 		}
 		
-		StringDataEx sd = (StringDataEx)m_dicStringDatas[nKey];
-		
-		string strLang = Application.systemLanguage.ToString();
+		StringDataEx sd = m_dicStringDatas[nKey];
 		
 		string strRtn = string.Empty;
 

@@ -40,7 +40,7 @@ public class Value {
 	}
 	
 	/// <summary>
-	/// Unlike the Convert-based parsers, float.Parse uses the current culture.
+	/// float.Parse uses the current culture, as the Convert-based parsers do.
 	/// </summary>
 	public static float GetFloat(string str)
 	{
