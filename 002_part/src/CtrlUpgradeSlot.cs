@@ -88,10 +88,10 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.BASE_ATK_POWER:
 			m_labelSlotName.text = StringManager.GetClass().GetString(2) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroBaseATKPower dt1 = GameDataManager.GetClass().GetDTHeroBaseATKPower(m_upgradeInfo.m_nLevel);
-			// The "_prev" row is really the next level. For example, at level 3 the text shows the
-			// level-3 value, then "->", then the level-4 value.
-			DTHeroBaseATKPower dt1_prev = GameDataManager.GetClass().GetDTHeroBaseATKPower(m_upgradeInfo.m_nLevel + 1 );
-			if( dt1_prev == null)
+			// For example, at level 3 the text shows the level-3 value, then "->", then the
+			// level-4 value.
+			DTHeroBaseATKPower dt1_next = GameDataManager.GetClass().GetDTHeroBaseATKPower(m_upgradeInfo.m_nLevel + 1 );
+			if( dt1_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt1.m_fHeroAtkPowers[ nHeroIndex].ToString();
@@ -106,7 +106,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 				// The flag is reset here as well as set. When the same slot is refilled with a
 				// lower level, it can be upgraded again.
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt1.m_fHeroAtkPowers[ nHeroIndex].ToString() + " -> " + dt1_prev.m_fHeroAtkPowers[nHeroIndex].ToString();
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt1.m_fHeroAtkPowers[ nHeroIndex].ToString() + " -> " + dt1_next.m_fHeroAtkPowers[nHeroIndex].ToString();
 				// The price text is written only in the lobby. Outside the lobby, upgrades cost
 				// nothing, so the label keeps whatever text it already had.
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
@@ -116,8 +116,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.HP:
 			m_labelSlotName.text = StringManager.GetClass().GetString(4) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroHp dt2 = GameDataManager.GetClass().GetDTHeroHp(m_upgradeInfo.m_nLevel);
-			DTHeroHp dt2_prev = GameDataManager.GetClass().GetDTHeroHp(m_upgradeInfo.m_nLevel + 1);	
-			if( dt2_prev == null)
+			DTHeroHp dt2_next = GameDataManager.GetClass().GetDTHeroHp(m_upgradeInfo.m_nLevel + 1);	
+			if( dt2_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(4) + " : " + dt2.m_fHeroHps[nHeroIndex].ToString();
@@ -130,7 +130,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false;
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(4) + " : " + dt2.m_fHeroHps[nHeroIndex].ToString() + " -> " + dt2_prev.m_fHeroHps[nHeroIndex].ToString();
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(4) + " : " + dt2.m_fHeroHps[nHeroIndex].ToString() + " -> " + dt2_next.m_fHeroHps[nHeroIndex].ToString();
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt2.m_nUpgradeCost);
 			}
@@ -138,8 +138,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.BASE_ATK_SPEED:
 			m_labelSlotName.text = StringManager.GetClass().GetString(5) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroBaseATKSpeed dt3 = GameDataManager.GetClass().GetDTHeroBaseATKSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroBaseATKSpeed dt3_prev = GameDataManager.GetClass().GetDTHeroBaseATKSpeed(m_upgradeInfo.m_nLevel + 1);	
-			if( dt3_prev == null)
+			DTHeroBaseATKSpeed dt3_next = GameDataManager.GetClass().GetDTHeroBaseATKSpeed(m_upgradeInfo.m_nLevel + 1);	
+			if( dt3_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(6) + " : " + dt3.m_fHeroAtkSpeeds[nHeroIndex].ToString();
@@ -158,11 +158,11 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{	
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(6) + " : " + dt3.m_fHeroAtkSpeeds[nHeroIndex].ToString() + " -> " + dt3_prev.m_fHeroAtkSpeeds[nHeroIndex].ToString();
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(6) + " : " + dt3.m_fHeroAtkSpeeds[nHeroIndex].ToString() + " -> " + dt3_next.m_fHeroAtkSpeeds[nHeroIndex].ToString();
 				if( nHeroIndex == 1)
-					m_labelUpgradeInfo.text += "    " + StringManager.GetClass().GetString(7) +  " : " + dt3.m_nHeroBulletCount[nHeroIndex].ToString() + " -> " + dt3_prev.m_nHeroBulletCount[nHeroIndex].ToString();
+					m_labelUpgradeInfo.text += "    " + StringManager.GetClass().GetString(7) +  " : " + dt3.m_nHeroBulletCount[nHeroIndex].ToString() + " -> " + dt3_next.m_nHeroBulletCount[nHeroIndex].ToString();
 				else if ( nHeroIndex  == 2)
-					m_labelUpgradeInfo.text += "    " + StringManager.GetClass().GetString(8) + " : " + dt3.m_nHeroBulletPass[nHeroIndex].ToString() + " -> " + dt3_prev.m_nHeroBulletPass[nHeroIndex].ToString();
+					m_labelUpgradeInfo.text += "    " + StringManager.GetClass().GetString(8) + " : " + dt3.m_nHeroBulletPass[nHeroIndex].ToString() + " -> " + dt3_next.m_nHeroBulletPass[nHeroIndex].ToString();
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt3.m_nUpgradeCost);
 			}
@@ -171,8 +171,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.CRITICAL_RATE:
 			m_labelSlotName.text = StringManager.GetClass().GetString(9) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroCriticalRate dt4 = GameDataManager.GetClass().GetDTHeroCriticalRate(m_upgradeInfo.m_nLevel);
-			DTHeroCriticalRate dt4_prev = GameDataManager.GetClass().GetDTHeroCriticalRate(m_upgradeInfo.m_nLevel + 1);
-			if( dt4_prev == null)
+			DTHeroCriticalRate dt4_next = GameDataManager.GetClass().GetDTHeroCriticalRate(m_upgradeInfo.m_nLevel + 1);
+			if( dt4_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(10) + " : " + dt4.m_fHeroCrRates[nHeroIndex].ToString();
@@ -185,7 +185,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(10) + " : " + dt4.m_fHeroCrRates[nHeroIndex].ToString()  + " -> " + dt4_prev.m_fHeroCrRates[nHeroIndex].ToString() ;
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(10) + " : " + dt4.m_fHeroCrRates[nHeroIndex].ToString()  + " -> " + dt4_next.m_fHeroCrRates[nHeroIndex].ToString() ;
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt4.m_nUpgradeCost);
 			}
@@ -194,8 +194,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.MOVE_SPEED:
 			m_labelSlotName.text = StringManager.GetClass().GetString(11) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroMoveSpeed dt5 = GameDataManager.GetClass().GetDTHeroMoveSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroMoveSpeed dt5_prev = GameDataManager.GetClass().GetDTHeroMoveSpeed(m_upgradeInfo.m_nLevel + 1);	
-			if( dt5_prev == null)
+			DTHeroMoveSpeed dt5_next = GameDataManager.GetClass().GetDTHeroMoveSpeed(m_upgradeInfo.m_nLevel + 1);	
+			if( dt5_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(11) + " : " +dt5.m_fHeroMoveSpeeds[nHeroIndex].ToString();
@@ -208,7 +208,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(11) + " : " + dt5.m_fHeroMoveSpeeds[nHeroIndex].ToString() + " -> " + dt5_prev.m_fHeroMoveSpeeds[nHeroIndex].ToString();
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(11) + " : " + dt5.m_fHeroMoveSpeeds[nHeroIndex].ToString() + " -> " + dt5_next.m_fHeroMoveSpeeds[nHeroIndex].ToString();
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt5.m_nUpgradeCost);
 			}
@@ -217,8 +217,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.ROLL_SPEED:
 			m_labelSlotName.text = StringManager.GetClass().GetString(12) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroRollSpeed dt6 = GameDataManager.GetClass().GetDTHeroRollSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroRollSpeed dt6_prev = GameDataManager.GetClass().GetDTHeroRollSpeed(m_upgradeInfo.m_nLevel + 1);
-			if( dt6_prev == null)
+			DTHeroRollSpeed dt6_next = GameDataManager.GetClass().GetDTHeroRollSpeed(m_upgradeInfo.m_nLevel + 1);
+			if( dt6_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(12) + " : " + dt6.m_fHeroRollSpeeds[nHeroIndex].ToString();
@@ -231,7 +231,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(12)+" : " + dt6.m_fHeroRollSpeeds[nHeroIndex].ToString() + " -> " + dt6_prev.m_fHeroRollSpeeds[nHeroIndex].ToString();
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(12)+" : " + dt6.m_fHeroRollSpeeds[nHeroIndex].ToString() + " -> " + dt6_next.m_fHeroRollSpeeds[nHeroIndex].ToString();
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt6.m_nUpgradeCost);
 			}
@@ -240,8 +240,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.STUN_PUNCH:
 			m_labelSlotName.text = StringManager.GetClass().GetString(13) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroStunPunch	dt7 = GameDataManager.GetClass().GetDTHeroStunPunch(m_upgradeInfo.m_nLevel);
-			DTHeroStunPunch dt7_prev = GameDataManager.GetClass().GetDTHeroStunPunch(m_upgradeInfo.m_nLevel + 1);
-			if( dt7_prev == null)
+			DTHeroStunPunch dt7_next = GameDataManager.GetClass().GetDTHeroStunPunch(m_upgradeInfo.m_nLevel + 1);
+			if( dt7_next == null)
 			{
 				m_bMaxLv = true;
 				// Stun punch, power cannon and lightning cycle show attack power together with
@@ -257,7 +257,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) +" : "  + dt7.m_fHeroAtkPowers[nHeroIndex].ToString() + " -> " + dt7_prev.m_fHeroAtkPowers[nHeroIndex].ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt7.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> " + dt7_prev.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) +" : "  + dt7.m_fHeroAtkPowers[nHeroIndex].ToString() + " -> " + dt7_next.m_fHeroAtkPowers[nHeroIndex].ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt7.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> " + dt7_next.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt7.m_nUpgradeCost);
 			}
@@ -265,8 +265,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.POWER_CANNON:
 			m_labelSlotName.text = StringManager.GetClass().GetString(16) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroPowerCannon dt8 = GameDataManager.GetClass().GetDTHeroPowerCannon(m_upgradeInfo.m_nLevel);
-			DTHeroPowerCannon dt8_prev = GameDataManager.GetClass().GetDTHeroPowerCannon(m_upgradeInfo.m_nLevel + 1);
-			if( dt8_prev == null)
+			DTHeroPowerCannon dt8_next = GameDataManager.GetClass().GetDTHeroPowerCannon(m_upgradeInfo.m_nLevel + 1);
+			if( dt8_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt8.m_fHeroAtkPowers[nHeroIndex].ToString() + "   " + StringManager.GetClass().GetString(14) + " : " +  dt8.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
@@ -279,7 +279,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt8.m_fHeroAtkPowers[nHeroIndex].ToString() + " -> " + dt8_prev.m_fHeroAtkPowers[nHeroIndex].ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt8.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> " + dt8_prev.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt8.m_fHeroAtkPowers[nHeroIndex].ToString() + " -> " + dt8_next.m_fHeroAtkPowers[nHeroIndex].ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt8.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> " + dt8_next.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt8.m_nUpgradeCost);
 			}
@@ -287,8 +287,8 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		case E_HERO_STAT_UPGRADE_TYPE.LIGHTNING_CYCLE:
 			m_labelSlotName.text = StringManager.GetClass().GetString(17) + " - LV" + m_upgradeInfo.m_nLevel.ToString();
 			DTHeroLightningCycle dt9 = GameDataManager.GetClass().GetDTHeroLightningCycle(m_upgradeInfo.m_nLevel);
-			DTHeroLightningCycle dt9_prev = GameDataManager.GetClass().GetDTHeroLightningCycle(m_upgradeInfo.m_nLevel + 1);
-			if( dt9_prev == null)
+			DTHeroLightningCycle dt9_next = GameDataManager.GetClass().GetDTHeroLightningCycle(m_upgradeInfo.m_nLevel + 1);
+			if( dt9_next == null)
 			{
 				m_bMaxLv = true;
 				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt9.m_fHeroAtkPower.ToString() + "   " +  StringManager.GetClass().GetString(14) + " : "+  dt9.m_fCoolTime.ToString()  +  " " + StringManager.GetClass().GetString(15);
@@ -301,7 +301,7 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 			else
 			{
 				m_bMaxLv = false; 
-				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt9.m_fHeroAtkPower.ToString() + " -> " + dt9_prev.m_fHeroAtkPower.ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt9.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> "  + dt9_prev.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
+				m_labelUpgradeInfo.text = StringManager.GetClass().GetString(3) + " : " + dt9.m_fHeroAtkPower.ToString() + " -> " + dt9_next.m_fHeroAtkPower.ToString() + "   " + StringManager.GetClass().GetString(14) + " : " + dt9.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15) +  " -> "  + dt9_next.m_fCoolTime.ToString() + " " + StringManager.GetClass().GetString(15);
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					m_labelPrice.text = UtilityEx.SetCountComma( dt9.m_nUpgradeCost);
 			}
@@ -319,58 +319,47 @@ public class CtrlUpgradeSlot : MonoBehaviour {
 		if( m_bMaxLv)
 			return;
 
-		// This value is never used. The stat columns come from m_heroIndex instead.
-		int nHeroTypeIndex = (int) MainGameManager.GetClass().m_playInfo.m_nowSelectHero;
 		int nUpgradeCost = 0;
 		switch( m_upgradeInfo.m_upgradeType)
 		{
 		case E_HERO_STAT_UPGRADE_TYPE.BASE_ATK_POWER:
 			DTHeroBaseATKPower dt1 = GameDataManager.GetClass().GetDTHeroBaseATKPower(m_upgradeInfo.m_nLevel);
-			DTHeroBaseATKPower dt1_prev = GameDataManager.GetClass().GetDTHeroBaseATKPower(m_upgradeInfo.m_nLevel + 1 );
 			nUpgradeCost = dt1.m_nUpgradeCost;
 			break;
 		case E_HERO_STAT_UPGRADE_TYPE.HP:
 			DTHeroHp dt2 = GameDataManager.GetClass().GetDTHeroHp(m_upgradeInfo.m_nLevel);
-			DTHeroHp dt2_prev = GameDataManager.GetClass().GetDTHeroHp(m_upgradeInfo.m_nLevel + 1);	
 			nUpgradeCost = dt2.m_nUpgradeCost;
 			break;
 		case E_HERO_STAT_UPGRADE_TYPE.BASE_ATK_SPEED:
 			DTHeroBaseATKSpeed dt3 = GameDataManager.GetClass().GetDTHeroBaseATKSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroBaseATKSpeed dt3_prev = GameDataManager.GetClass().GetDTHeroBaseATKSpeed(m_upgradeInfo.m_nLevel + 1);	
 			nUpgradeCost = dt3.m_nUpgradeCost;
 			break;
 			
 		case E_HERO_STAT_UPGRADE_TYPE.CRITICAL_RATE:
 			DTHeroCriticalRate dt4 = GameDataManager.GetClass().GetDTHeroCriticalRate(m_upgradeInfo.m_nLevel);
-			DTHeroCriticalRate dt4_prev = GameDataManager.GetClass().GetDTHeroCriticalRate(m_upgradeInfo.m_nLevel + 1);
 			nUpgradeCost = dt4.m_nUpgradeCost;
 			break;
 			
 		case E_HERO_STAT_UPGRADE_TYPE.MOVE_SPEED:
 			DTHeroMoveSpeed dt5 = GameDataManager.GetClass().GetDTHeroMoveSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroMoveSpeed dt5_prev = GameDataManager.GetClass().GetDTHeroMoveSpeed(m_upgradeInfo.m_nLevel + 1);	
 			nUpgradeCost = dt5.m_nUpgradeCost;
 			break;
 			
 		case E_HERO_STAT_UPGRADE_TYPE.ROLL_SPEED:
 			DTHeroRollSpeed dt6 = GameDataManager.GetClass().GetDTHeroRollSpeed(m_upgradeInfo.m_nLevel);
-			DTHeroRollSpeed dt6_prev = GameDataManager.GetClass().GetDTHeroRollSpeed(m_upgradeInfo.m_nLevel + 1);
 			nUpgradeCost = dt6.m_nUpgradeCost;
 			break;
 			
 		case E_HERO_STAT_UPGRADE_TYPE.STUN_PUNCH:
 			DTHeroStunPunch dt7 = GameDataManager.GetClass().GetDTHeroStunPunch(m_upgradeInfo.m_nLevel);
-			DTHeroStunPunch dt7_prev = GameDataManager.GetClass().GetDTHeroStunPunch(m_upgradeInfo.m_nLevel + 1);
 			nUpgradeCost = dt7.m_nUpgradeCost;
 			break;
 		case E_HERO_STAT_UPGRADE_TYPE.POWER_CANNON:
 			DTHeroPowerCannon dt8 = GameDataManager.GetClass().GetDTHeroPowerCannon(m_upgradeInfo.m_nLevel);
-			DTHeroPowerCannon dt8_prev = GameDataManager.GetClass().GetDTHeroPowerCannon(m_upgradeInfo.m_nLevel + 1);
 			nUpgradeCost = dt8.m_nUpgradeCost;
 			break;
 		case E_HERO_STAT_UPGRADE_TYPE.LIGHTNING_CYCLE:
 			DTHeroLightningCycle dt9 = GameDataManager.GetClass().GetDTHeroLightningCycle(m_upgradeInfo.m_nLevel);
-			DTHeroLightningCycle dt9_prev = GameDataManager.GetClass().GetDTHeroLightningCycle(m_upgradeInfo.m_nLevel + 1);
 			nUpgradeCost = dt9.m_nUpgradeCost;
 			break;
 		}
