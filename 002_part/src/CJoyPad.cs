@@ -310,8 +310,8 @@ public class CJoyPad : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns a clockwise-positive angle in [0, 360): Vector3.Angle gives 0..180, and for targets
-	/// turning counter-clockwise about +Z the result is 360 minus it.
+	/// Returns a counter-clockwise-positive angle in [0, 360): Vector3.Angle gives 0..180, and for
+	/// clockwise targets (AngleDir -1) the result is 360 minus it.
 	/// </summary>
 	public float ContAngle( Vector3 fwd, Vector3 targetDir )
     {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Battle HUD controller. Every popup it creates goes into m_objPopUpList, and a non-empty list is
-/// what blocks Escape from opening another pause popup.
+/// Battle HUD controller. Every popup it opens except the system OK popup goes into
+/// m_objPopUpList, and a non-empty list is what blocks Escape from opening another pause popup.
 /// </summary>
 public class InGameUIManager : MonoBehaviour
 {

@@ -108,8 +108,8 @@ public class LobbyUIManager : MonoBehaviour
 	{
 		m_labelNowGoldInfo.text = UtilityEx.SetCountComma( MainGameManager.GetClass().m_playInfo.m_nGold );
 
-		// The yes/no popup does not set m_bRunningPopup here, so each Escape press instantiates
-		// another confirm dialog unless something else sets the flag.
+		// The yes/no popup sets m_bRunningPopup itself (in its Start, in the lobby) and clears it
+		// on either answer.
 		if( !m_bRunningPopup && Input.GetKeyDown(KeyCode.Escape) )
 		{
 			RunPopupSystemYesNo( StringManager.GetClass().GetString( 24 ), new DeleFuncVoid( OnGoTitle ), null );
@@ -192,7 +192,7 @@ public class LobbyUIManager : MonoBehaviour
 		E_HERO_TYPE type = (E_HERO_TYPE)nCharType;
 		SetViewHero( type );
 
-		if( nCharType == 0 )
+		if( type == E_HERO_TYPE.BASE_GUN_MAN )
 		{
 			SoundFXManager.GetClass().PlayFx( 10, false );
 		}
