@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// 001_part's five scripts on the engine stand-in's frame loop.
+// The five engine scripts on the engine stand-in's frame loop.
 public class EngineScriptsTests
 {
 	public EngineScriptsTests()

@@ -13,9 +13,9 @@ public static class GameWorld
 	{
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		string dir = System.AppDomain.CurrentDomain.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "002_part")))
+		while (!Directory.Exists(Path.Combine(dir, "game", "Resources")))
 			dir = Path.GetDirectoryName(dir);
-		Engine.ResourcesPath = Path.Combine(dir, "002_part", "Resources");
+		Engine.ResourcesPath = Path.Combine(dir, "game", "Resources");
 		if (!keepPrefs && File.Exists(PrefsFile))
 			File.Delete(PrefsFile);
 		Engine.PrefsPath = PrefsFile;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// The host's part for 001_part's five scripts: builds a scene holding each of them on the engine
+// The host's part for the five engine scripts: builds a scene holding each of them on the engine
 // stand-in, runs frames, presses Space and prints what each script did.
 public static class Program
 {
